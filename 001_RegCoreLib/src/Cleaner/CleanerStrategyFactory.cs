@@ -1,0 +1,6 @@
+using RegCoreLib.ErrLog;
+using RegCoreLib.Utility;
+
+namespace RegCoreLib.Cleaner
+{
+}

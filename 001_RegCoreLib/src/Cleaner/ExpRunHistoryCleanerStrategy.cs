@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System;
+using Microsoft.Win32;
+using System.Windows.Forms;
+
+namespace RegCoreLib.Cleaner
+{
+	public class ExpRunHistoryCleanerStrategy:BaseCleanerStrategy
+	{
+	
+		/// <summary>
+		/// Filled by ImplementScan. Delete removes exactly these names, not values added after the
+		/// scan.
+		/// </summary>
+		private List<string> valueList;
+		private RegistryKey regKey;
+		
+		protected override void ImplementDelete()
+		{
+			try
+			{
+				regKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\RunMRU", true);
+				
+				// DeleteValue throws for a name that no longer exists. That ends the loop, and the
+				// remaining names stay.
+				foreach (string name in valueList) {
+					regKey.DeleteValue(name);
+				}
+				
+				regKey.Close();
+			}
+			catch (Exception e)
+			{
+				ErrLog.GarbezoLog.Instance.WriteLog(e);
+			}
+			
+		}
+
+		protected override void ImplementScan()
+		{
+			
+			valueList = new List<string>();
+	        
+			regKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\RunMRU");
+			
+			
+			try
+			{
+				string valname;
+				
+				// If RunMRU is absent, regKey is null. The exception is logged and valueList stays
+				// empty.
+				string[] valuenames = regKey.GetValueNames();
+
+	            for (int i = 0; i < valuenames.Length; i++)
+	            {
+	                valname = valuenames[i];
+
+	                // The entry reads as key name, backslash, value name, then the value's data in
+	                // square brackets.
+	                string valpath = regKey.ToString() + "\\" + valname + " [" + regKey.GetValue(valname).ToString()+ "]";
+	                
+	                this.FileInfoDictionary.Add(valpath, 0);
+	                
+	                valueList.Add(valname);
+	                
+	            }
+
+				regKey.Close();
+			}
+			catch (Exception e)
+			{
+				ErrLog.GarbezoLog.Instance.WriteLog(e);
+			}
+		}
+	}
+}

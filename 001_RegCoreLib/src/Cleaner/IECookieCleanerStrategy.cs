@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace RegCoreLib.Cleaner
+{
+	public class IECookieCleanerStrategy : BaseCleanerStrategy
+	{
+		DirectoryInfo di;
+
+		/// <summary>
+		/// Relies on di from ImplementScan. Only files directly inside the cookie folder are
+		/// removed, whatever their extension.
+		/// </summary>
+		protected override void ImplementDelete()
+		{
+			FileInfo tempfile;
+
+			try
+			{
+				foreach(FileInfo fi in this.di.GetFiles())
+				{
+					tempfile = fi;
+					try
+					{
+						tempfile.Delete();	
+					}
+					catch(Exception e)
+					{
+						ErrLog.GarbezoLog.Instance.WriteLog(e);
+					}
+					
+				}
+			}
+			catch (Exception e)
+			{
+				ErrLog.GarbezoLog.Instance.WriteLog(e);
+			}
+			
+			
+		}
+
+		protected override void ImplementScan()
+		{
+			this.di = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.Cookies));
+
+			foreach(FileInfo fi in this.di.GetFiles("*.*", SearchOption.AllDirectories))
+			{
+				// Only files whose extension is exactly ".dat" are skipped. The comparison is
+				// case-sensitive.
+				if (Path.GetExtension(fi.Name) == ".dat"){}
+				else this.FileInfoDictionary.Add(fi.FullName, fi.Length);
+			}
+			
+			
+		}
+	}
+}
