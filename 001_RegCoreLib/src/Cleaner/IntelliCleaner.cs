@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using RegCoreLib.Utility;
 using RegCoreLib.Match;
 using Microsoft.Win32;
-using RegCoreLib.ON_EXIT_DELETE;
 
 namespace RegCoreLib.Cleaner
 {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using RegCoreLib.Utility;
 using System.Windows.Forms;
 
 namespace RegCoreLib.Cleaner

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using RegCoreLib.ErrLog;
+using RegCoreLib.Utility;
 
 #endregion
 

@@ -8,7 +8,7 @@ namespace RegCoreLib.Monitor.Port
 {
     /// <summary>
     /// Runs a console tool, netstat by default, and turns each line of its standard output into a
-    /// PortInfo through the subclass's RetrievePortInfo.
+    /// NetstatInfo through the subclass's RetrievePortInfo.
     /// </summary>
     public abstract class AbstractPortScanner
     {
@@ -56,9 +56,9 @@ namespace RegCoreLib.Monitor.Port
 
         protected abstract void DefineCommand();
 
-        public PortInfo[] ScanPorts()
+        public NetstatInfo[] ScanPorts()
         {
-            List<PortInfo> portNoList = new List<PortInfo>();
+            List<NetstatInfo> portNoList = new List<NetstatInfo>();
             try
             {
                 Console.WriteLine("Executing command");
@@ -83,10 +83,10 @@ namespace RegCoreLib.Monitor.Port
                 // ReadLine returns null once the tool closes its output, which ends the loop.
                 String line = proc.StandardOutput.ReadLine();
 
-                portNoList = new List<PortInfo>();
+                portNoList = new List<NetstatInfo>();
                 while (line != null)
                 {
-                    PortInfo info = RetrievePortInfo(line);
+                    NetstatInfo info = RetrievePortInfo(line);
                     if (info != null)
                     {
                         portNoList.Add(info);
@@ -156,7 +156,7 @@ namespace RegCoreLib.Monitor.Port
             return portList;
         }
 
-        abstract protected PortInfo RetrievePortInfo(string st);
+        abstract protected NetstatInfo RetrievePortInfo(string st);
     }
 
 

@@ -18,7 +18,7 @@ namespace RegCoreLib.Monitor.Port
             AddAttribute("aon");
         }
 
-        protected override PortInfo RetrievePortInfo(string st)
+        protected override NetstatInfo RetrievePortInfo(string st)
         {
             if (st == null || st.Trim().Length == 0)
             {
@@ -68,7 +68,7 @@ namespace RegCoreLib.Monitor.Port
                 }
             }
 
-            PortInfo info = new PortInfo();
+            NetstatInfo info = new NetstatInfo();
             info.Protocol = columns[0];
             info.LocalAddress = columns[1];
             info.ForeignAddress = columns[2];

@@ -1,0 +1,17 @@
+using System;
+
+namespace RegCoreLib.Cleaner
+{
+    public class RPCookieCleanerStrategy : BaseCleanerStrategy
+    {
+        protected override void ImplementDelete()
+        {
+            throw new NotImplementedException(); /* PLACEHOLDER */
+        }
+
+        protected override void ImplementScan()
+        {
+            throw new NotImplementedException(); /* PLACEHOLDER */
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace RegCoreLib.Tweak
+{
+    public abstract class AbstractTweakerFactory
+    {
+        public abstract List<TweakItem> CreateTweakList();
+    }
+}
