@@ -4,10 +4,26 @@ using System.ComponentModel;
 
 namespace RegCoreLib.Match
 {
-    public class BgWorkerByteByByteFileMatchingAdapter : BaseFileMatchingStrategy
+    /// <summary>
+    /// Reports on the worker given by SetBgWorker, before each group is gathered, the number of
+    /// files still to match.
+    /// </summary>
+    public class BgWorkerByteByByteFileMatchingAdapter : ByteByByteFileMatchingStrategy
     {
-        public void SetBgWorker(BackgroundWorker worker) { throw new NotImplementedException(); /* PLACEHOLDER */ }
-        public override List<string> FindMatchingFiles(String fileToMatch, List<String> candidates) { throw new NotImplementedException(); /* PLACEHOLDER */ }
-        public override List<List<string>> FindMatchingFiles(List<String> candidates) { throw new NotImplementedException(); /* PLACEHOLDER */ }
+        private BackgroundWorker bgWorker;
+
+        public void SetBgWorker(BackgroundWorker worker)
+        {
+            this.bgWorker = worker;
+        }
+
+        protected override List<string> FindMatchingFiles(String path, Dictionary<string, byte[]> candidates)
+        {
+            if (this.bgWorker != null)
+            {
+                this.bgWorker.ReportProgress(candidates.Count);
+            }
+            return base.FindMatchingFiles(path, candidates);
+        }
     }
 }

@@ -2,6 +2,8 @@ using RegCoreLib.Match;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 
 namespace RegCoreLib.Match
@@ -95,11 +97,12 @@ namespace RegCoreLib.Match
 		/// </summary>
 		/// <param name="candidates">a list containing possible files to find duplicates</param>
 		/// <param name="type"> one of {type=FileMatchingType.FileMatching.ByteByByte, 
-		/// FileMatchingType.FileMatching.MD5, FileMatchingType.FileMatching.SHA1}</param>
+		/// FileMatchingType.FileMatching.MD5, FileMatchingType.FileMatching.SHA1,
+		/// FileMatchingType.FileMatching.FileLength, FileMatchingType.FileMatching.ByName}</param>
 		/// <returns>a list of lists containing duplicate files</returns>
 		public List<List<string>> FindDuplicateFiles(List<String> candidates, Enum type) {
 
-			// Stays null when type is none of ByteByByte, MD5 or SHA1.
+			// Stays null when type is none of the FileMatching values.
 			List<List<string>> list = null;
 			if (FileMatchingType.FileMatching.ByteByByte.Equals(type)) {
 				// The flag is reset before each run so a stop request from a previous run does not
@@ -118,6 +121,13 @@ namespace RegCoreLib.Match
 				hashStrategy.StopFileMatching = false;
 				hashStrategy.HashComputingAlgorithm = new SHA1CryptoServiceProvider();
 				list = hashStrategy.FindMatchingFiles(candidates);
+			}
+			else if (FileMatchingType.FileMatching.FileLength.Equals(type)) {
+				list = candidates.GroupBy(file => new FileInfo(file).Length).Select(group => group.ToList()).ToList();
+			}
+			else if (FileMatchingType.FileMatching.ByName.Equals(type)) {
+				list = candidates.GroupBy(file => Path.GetFileName(file), StringComparer.OrdinalIgnoreCase)
+					.Select(group => group.ToList()).ToList();
 			}
 			return list;
 		}
@@ -155,6 +165,12 @@ namespace RegCoreLib.Match
 				ImplHashAlgorithmFileMatching adapter = new ImplHashAlgorithmFileMatching();
 				adapter.Algorithm = new SHA1CryptoServiceProvider();
 				return adapter.Match(path1, path2);
+			}
+			else if (FileMatchingType.FileMatching.FileLength.Equals(type)) {
+				return new FileInfo(path1).Length == new FileInfo(path2).Length;
+			}
+			else if (FileMatchingType.FileMatching.ByName.Equals(type)) {
+				return String.Equals(Path.GetFileName(path1), Path.GetFileName(path2), StringComparison.OrdinalIgnoreCase);
 			}
 			return false;
 		}

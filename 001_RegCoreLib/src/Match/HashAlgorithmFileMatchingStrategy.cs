@@ -203,7 +203,7 @@ namespace RegCoreLib.Match
         /**
          * Find matching Files untuk HashTable yang sudah diinisialisasikan sebelumnyan
          */
-        protected List<string> FindMatchingFiles(String path, Dictionary<string, byte[]> candidates)
+        protected virtual List<string> FindMatchingFiles(String path, Dictionary<string, byte[]> candidates)
         {//func
             List<string> filesFound = new List<string>();
 

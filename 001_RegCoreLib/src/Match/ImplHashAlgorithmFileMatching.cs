@@ -26,7 +26,7 @@ namespace RegCoreLib.Match
 
         protected Boolean MatchImplementation(String path1,String path2)
         {
-            Boolean result = true;
+            Boolean result = false;
             FileStream fs1=null;
             FileStream fs2 =null;
             // The same HashAlgorithm instance hashes both files in sequence. HashAlgorithm is not
