@@ -22,6 +22,24 @@ namespace RegCoreLib.Tweak
 		/// create the ordinary tweak list with quicker task    
 		protected void CreateOrdinaryTweakList(List<TweakItem> items)
 		{
+			items.Add(new RegCurrentUserTweakItem
+			{
+				Description = "Show extensions of known file types",
+				TweakKey = @"Software\Microsoft\Windows\CurrentVersion\Explorer\Advanced",
+				TweakValueName = "HideFileExt", TweakValue = 0, ResetValue = 1
+			});
+			items.Add(new RegCurrentUserCreateTweakItem
+			{
+				Description = "Turn off AutoRun on all drives",
+				TweakKey = @"Software\Microsoft\Windows\CurrentVersion\Policies", SubKey = "Explorer",
+				TweakValueName = "NoDriveTypeAutoRun", TweakValue = 255, ResetValue = 145
+			});
+			items.Add(new RegLocalMachineTweakItem
+			{
+				Description = "Keep the kernel and drivers in memory instead of paging them to disk",
+				Path = @"SYSTEM\CurrentControlSet\Control\Session Manager", TweakKey = "Memory Management",
+				TweakValueName = "DisablePagingExecutive", TweakValue = 1, ResetValue = 0
+			});
 		}
 		
 	}

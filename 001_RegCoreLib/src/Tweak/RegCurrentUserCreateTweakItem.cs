@@ -100,7 +100,7 @@ namespace RegCoreLib.Tweak
 			{
 				// get the key to be checked
 				RegistryKey key = Registry.CurrentUser.OpenSubKey(base.TweakKey, true);
-				if(key.GetSubKeyNames().Contains(SubKey))
+				if(key.GetSubKeyNames().Contains(SubKey, StringComparer.OrdinalIgnoreCase))
 				{
 					// Values are compared by their string forms. For example, a DWORD read back as
 					// int 1 matches a TweakValue of 1 or "1".

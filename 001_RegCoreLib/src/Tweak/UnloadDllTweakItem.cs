@@ -91,7 +91,7 @@ namespace RegCoreLib.Tweak
             try
             {
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(Path, true);
-                if (key.GetSubKeyNames().Contains(TweakKey))
+                if (key.GetSubKeyNames().Contains(TweakKey, StringComparer.OrdinalIgnoreCase))
                 {
                     RegistryKey subKey = Registry.LocalMachine.OpenSubKey(Path + "\\" + TweakKey, true);
                     if (subKey.GetValue("").ToString() == TweakValue.ToString())
