@@ -107,8 +107,9 @@ namespace RegCoreLib.Uninstall
                         continue;
 
 
-                    // Subkey names starting with KB are treated as updates and skipped.
-                    if (subkeyName.StartsWith("KB"))
+                    // Subkey names starting with KB are treated as updates and skipped. Registry
+                    // names ignore case, and Mono's registry gives them back lower-cased.
+                    if (subkeyName.StartsWith("KB", StringComparison.OrdinalIgnoreCase))
                         continue;
 
                     // One bad entry is logged with its display name, and the scan goes on.
