@@ -381,8 +381,9 @@ static int walk_archive(const char *dir, const char *b, size_t len, int apply)
         char *line = strndup(p + 2, nl - p - 2), *sp = *p == 'F' ? strrchr(line, ' ') : NULL;
         size_t n = 0;
         if (sp) { *sp = 0; n = strtoull(sp + 1, NULL, 10); }
-        int bad = (*p == 'F' && (!sp || n > (size_t)(end - nl - 1))) || line[0] == '/' || !strcmp(line, "..")
-            || !strncmp(line, "../", 3) || strstr(line, "/../") || (strlen(line) > 2 && !strcmp(line + strlen(line) - 3, "/.."));
+        char *parts = fmt("/%s/%s", line, "");
+        int bad = (*p == 'F' && (!sp || n > (size_t)(end - nl - 1))) || line[0] == '/' || strstr(parts, "/../");
+        free(parts);
         if (!bad && apply)
         {
             char *path = fmt("%s/%s", dir, line);
