@@ -599,6 +599,39 @@ int CloseHandle(intptr_t handle)
     return 1;
 }
 
+/* A process handle is its pid; 0 when /proc has no such process */
+intptr_t OpenProcess(uint32_t access, int32_t inherit, uint32_t pid)
+{
+    char path[32];
+    snprintf(path, sizeof path, "/proc/%u", pid);
+    return pid && is_dir(path) ? pid : 0;
+}
+
+typedef struct { uint32_t cb, PageFaultCount; size_t sizes[8]; } PROCESS_MEMORY_COUNTERS;
+
+/* PageFaultCount is minflt + majflt of /proc/<pid>/stat; the sizes come from statm */
+int K32GetProcessMemoryInfo(intptr_t process, PROCESS_MEMORY_COUNTERS *c, uint32_t cb)
+{
+    char path[48], buf[1024];
+    unsigned long minflt = 0, majflt = 0, size = 0, resident = 0;
+    snprintf(path, sizeof path, "/proc/%ld/stat", (long)process);
+    FILE *f = fopen(path, "r");
+    if (!f) return 0;
+    size_t n = fread(buf, 1, sizeof buf - 1, f);
+    fclose(f);
+    buf[n] = 0;
+    char *p = strrchr(buf, ')');
+    if (!p || sscanf(p + 2, "%*c %*d %*d %*d %*d %*d %*u %lu %*u %lu", &minflt, &majflt) != 2) return 0;
+    snprintf(path, sizeof path, "/proc/%ld/statm", (long)process);
+    if ((f = fopen(path, "r"))) { if (fscanf(f, "%lu %lu", &size, &resident) != 2) size = resident = 0; fclose(f); }
+    memset(c, 0, sizeof *c);
+    c->cb = sizeof *c;
+    c->PageFaultCount = (uint32_t)(minflt + majflt);
+    c->sizes[0] = c->sizes[1] = resident * sysconf(_SC_PAGESIZE);
+    c->sizes[6] = c->sizes[7] = size * sysconf(_SC_PAGESIZE);
+    return 1;
+}
+
 /* Records the request with its kind and time; never stops the machine */
 int ExitWindowsEx(int flags, int reason)
 {
