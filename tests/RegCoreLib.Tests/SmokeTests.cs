@@ -1,4 +1,8 @@
-using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using RegCoreLib.Cleaner;
+using RegCoreLib.Utility;
 using Xunit;
 
 namespace RegCoreLib.Tests
@@ -6,9 +10,24 @@ namespace RegCoreLib.Tests
     public class SmokeTests
     {
         [Fact]
-        public void OffersSystem()
+        public void OffersIEExplorerAndSystemWhoseScanFindsTempFiles()
         {
-            Assert.True(false, TestEnv.Root + "|" + System.IO.Path.GetTempPath() + "|" + Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)+ "|" + Environment.GetFolderPath(Environment.SpecialFolder.Personal)+"|"+Environment.GetEnvironmentVariable("ProgramFiles(x86)") + "|" + Environment.GetEnvironmentVariable("MONO_IOMAP"));
+            string temp = TestEnv.Fresh(Path.GetTempPath(), "smoke");
+            string one = Path.GetFullPath(Path.Combine(temp, "one.tmp"));
+            string two = Path.GetFullPath(Path.Combine(temp, "two.tmp"));
+            File.WriteAllText(one, "1");
+            File.WriteAllText(two, "22");
+
+            List<string> offered = CleanerTests.Offered();
+            Assert.Contains(SoftwareConstants.IE, offered);
+            Assert.Contains(SoftwareConstants.EXPLORER_REGISTRY, offered);
+            Assert.Contains(SoftwareConstants.SYSTEM, offered);
+
+            List<BaseCleanerStrategy> system = CleanerManager.GetInstance().GetStrategies(SoftwareConstants.SYSTEM);
+            system.ForEach(s => s.Scan());
+            List<string> found = system.SelectMany(s => s.FileInfoDictionary.Keys).ToList();
+            Assert.Contains(one, found);
+            Assert.Contains(two, found);
         }
     }
 }

@@ -37,10 +37,12 @@ namespace RegCoreLib.Cleaner
                 di = new DirectoryInfo(targetPath);
                 DirectoryInfo[] ffDirs =  di.GetDirectories("*.default");
 
-                // With zero profiles or several, nothing is scanned. In that case di still points
-                // at the Profiles folder, and ImplementDelete will clear that folder.
+                // With zero profiles or several, nothing is scanned or deleted.
                 if (ffDirs.Length != 1)
+                {
+                    di = null;
                     return;
+                }
 
                 targetPath = targetPath + ffDirs[0].Name + "\\Cache";
                 di = new DirectoryInfo(targetPath);

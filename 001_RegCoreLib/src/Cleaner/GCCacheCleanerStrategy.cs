@@ -1,17 +1,57 @@
 using System;
+using System.IO;
+
+using RegCoreLib.Utility;
 
 namespace RegCoreLib.Cleaner
 {
+    /// <summary>
+    /// Clears the Cache folder of Chrome's Default profile.
+    /// </summary>
     public class GCCacheCleanerStrategy : BaseCleanerStrategy
     {
+        private FileInfo[] fileArray;
+        private DirectoryInfo di;
+
         protected override void ImplementDelete()
         {
-            throw new NotImplementedException(); /* PLACEHOLDER */
+            try
+            {
+                if (di != null)
+                {
+                    IOUtility.ClearFolder(di);
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrLog.GarbezoLog.Instance.WriteLog(ex);
+            }
         }
 
+        /// <summary>
+        /// Lists every file under the folder, which is what ClearFolder removes. A missing folder
+        /// is logged and leaves di null, so nothing is deleted.
+        /// </summary>
         protected override void ImplementScan()
         {
-            throw new NotImplementedException(); /* PLACEHOLDER */
+            di = null;
+            try
+            {
+                string targetPath = Path.Combine(Environment.GetEnvironmentVariable("USERPROFILE"),
+                    @"Local Settings\Application Data\Google\Chrome\User Data\Default\Cache");
+                DirectoryInfo folder = new DirectoryInfo(targetPath);
+                fileArray = folder.GetFiles("*.*", SearchOption.AllDirectories);
+                di = folder;
+
+                foreach (FileInfo t in fileArray)
+                {
+                    FileInfoDictionary.Add(t.FullName, t.Length);
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrLog.GarbezoLog.Instance.WriteLog(ex);
+            }
         }
     }
 }

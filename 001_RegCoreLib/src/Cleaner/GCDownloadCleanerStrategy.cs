@@ -59,9 +59,7 @@ namespace RegCoreLib.Cleaner
                 String path = @"Local Settings\Application Data\Google\Chrome\User Data\Default";
                 String targetPath = Path.Combine(Environment.GetEnvironmentVariable("USERPROFILE"), path);
                 DirectoryInfo diFolderPath = new DirectoryInfo(targetPath);
-                // The scan looks for a file named "Download", while the delete opens "History", so
-                // the two methods check different files.
-                string databasePath = diFolderPath.FullName + "\\Download";
+                string databasePath = diFolderPath.FullName + "\\History";
 
                 if (File.Exists(databasePath))
                 {

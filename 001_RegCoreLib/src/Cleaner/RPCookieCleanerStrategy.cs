@@ -1,17 +1,49 @@
 using System;
+using System.IO;
+using RegCoreLib.Utility;
+using RegCoreLib.ErrLog;
 
 namespace RegCoreLib.Cleaner
 {
-    public class RPCookieCleanerStrategy : BaseCleanerStrategy
+    /// <summary>
+    /// Removes the files named cookies* (RealPlayer's cookies.txt) in every folder under
+    /// %APPDATA%\Real\RealPlayer.
+    /// </summary>
+    class RPCookieCleanerStrategy : BaseCleanerStrategy
     {
+        protected FileInfo[] firstLevelFileInfoArray;
+
         protected override void ImplementDelete()
         {
-            throw new NotImplementedException(); /* PLACEHOLDER */
+            if (firstLevelFileInfoArray != null)
+            {
+                FileDeletingManager.DeleteFiles(firstLevelFileInfoArray);
+            }
         }
 
         protected override void ImplementScan()
         {
-            throw new NotImplementedException(); /* PLACEHOLDER */
+            firstLevelFileInfoArray = null;
+            try
+            {
+                string targetPath = System.Environment.GetFolderPath(
+                                Environment.SpecialFolder.ApplicationData);
+                targetPath = targetPath + "\\Real\\RealPlayer";
+
+                DirectoryInfo directory = new DirectoryInfo(targetPath);
+                firstLevelFileInfoArray = directory.GetFiles(
+                        "cookies*",
+                        SearchOption.AllDirectories);
+                foreach (FileInfo fi in firstLevelFileInfoArray)
+                {
+                    FileInfoDictionary.Add(fi.FullName, fi.Length);
+                }
+            }
+            catch (Exception exc)
+            {
+                GarbezoLog.Instance.WriteLog(exc);
+            }
         }
+
     }
 }

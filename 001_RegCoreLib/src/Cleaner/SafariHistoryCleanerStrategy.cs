@@ -1,17 +1,49 @@
 using System;
+using System.IO;
+using RegCoreLib.Utility;
+using RegCoreLib.ErrLog;
 
 namespace RegCoreLib.Cleaner
 {
-    public class SafariHistoryCleanerStrategy : BaseCleanerStrategy
+    /// <summary>
+    /// Removes the files named History* (History.plist and its index) in every folder under
+    /// %APPDATA%\Apple Computer\Safari.
+    /// </summary>
+    class SafariHistoryCleanerStrategy : BaseCleanerStrategy
     {
+        protected FileInfo[] firstLevelFileInfoArray;
+
         protected override void ImplementDelete()
         {
-            throw new NotImplementedException(); /* PLACEHOLDER */
+            if (firstLevelFileInfoArray != null)
+            {
+                FileDeletingManager.DeleteFiles(firstLevelFileInfoArray);
+            }
         }
 
         protected override void ImplementScan()
         {
-            throw new NotImplementedException(); /* PLACEHOLDER */
+            firstLevelFileInfoArray = null;
+            try
+            {
+                string targetPath = System.Environment.GetFolderPath(
+                                Environment.SpecialFolder.ApplicationData);
+                targetPath = targetPath + "\\Apple Computer\\Safari";
+
+                DirectoryInfo directory = new DirectoryInfo(targetPath);
+                firstLevelFileInfoArray = directory.GetFiles(
+                        "History*",
+                        SearchOption.AllDirectories);
+                foreach (FileInfo fi in firstLevelFileInfoArray)
+                {
+                    FileInfoDictionary.Add(fi.FullName, fi.Length);
+                }
+            }
+            catch (Exception exc)
+            {
+                GarbezoLog.Instance.WriteLog(exc);
+            }
         }
+
     }
 }
