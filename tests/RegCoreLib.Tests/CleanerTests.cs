@@ -181,6 +181,7 @@ namespace RegCoreLib.Tests
             Assert.DoesNotContain(expected.Keys, File.Exists);
             Assert.Empty(Directory.GetFileSystemEntries(trash));
             Assert.True(File.Exists(locked));
+            Assert.Contains(locked, File.ReadAllLines(Path.Combine(windows, "pending-deletes.txt")));
         }
 
         [Fact]
