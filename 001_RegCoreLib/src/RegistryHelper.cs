@@ -155,9 +155,9 @@ namespace RegCoreLib
         }
 
         /// <summary>
-        /// Key is a full path such as "HKEY_CURRENT_USER\Software\X". The whole subtree under the
-        /// opened key is deleted, but the key itself is left in place. A path without a backslash
-        /// makes words[1] throw IndexOutOfRangeException.
+        /// Key is a full path such as "HKEY_CURRENT_USER\Software\X". The opened key is deleted with
+        /// its whole subtree. A path without a backslash makes words[1] throw
+        /// IndexOutOfRangeException.
         /// </summary>
         public int deleteRegKey(string Key)
         {

@@ -23,8 +23,18 @@ namespace RegCoreLib.Backup
           ref String lpszLongPath,
           System.Text.StringBuilder lpszShortPath, int cchBuffer);
 
+        /// <summary>
+        /// Exports the error's key, or its value, by the error's type.
+        /// </summary>
         public int ExportRegError(RegCleaner.RegistryError regErr)
         {
+            switch (regErr.Type)
+            {
+                case RegCleaner.RegistryError.errtype.KEY:
+                    return ExportRegKey(regErr.HKey);
+                case RegCleaner.RegistryError.errtype.VALUE:
+                    return ExportRegValue(regErr.HKey, regErr.Value);
+            }
             return 0;
         }
 
@@ -89,8 +99,8 @@ namespace RegCoreLib.Backup
                         uint dwValue = Convert.ToUInt32(hKey.GetValue(valueName));
                         Utility.IOUtility.FileAppend(strNewFile, "");
                         Utility.IOUtility.FileAppend(strNewFile, "[" + hKey.Name + "]");
-                        // The DWord is written in decimal here.
-                        Utility.IOUtility.FileAppend(strNewFile, "\"" + valueName.Replace("\\", "\\\\") + "\"" + "=dword:" + (uint)dwValue);
+                        // The DWord is written in hex, eight digits, as .reg files read it.
+                        Utility.IOUtility.FileAppend(strNewFile, "\"" + valueName.Replace("\\", "\\\\") + "\"" + "=dword:" + dwValue.ToString("x8"));
                         break;
                 }
             }

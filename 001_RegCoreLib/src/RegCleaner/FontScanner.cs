@@ -39,6 +39,7 @@ namespace RegCoreLib.RegCleaner
         public override void Startscan()
         {
             StringBuilder winfontspath = new StringBuilder(RegCoreLib.Win32.Win32Constant.MAX_PATH);
+            winfontspath.Append(Environment.GetFolderPath(Environment.SpecialFolder.Fonts));
             try
             {
                 // Clears earlier results so the list reflects only this scan.
@@ -59,10 +60,10 @@ namespace RegCoreLib.RegCleaner
                             continue;
 
                         string fullpath = string.Format(@"{0}\{1}", winfontspath.ToString(), fontfile);
-                        if (File.Exists(fullpath))
+                        if (!File.Exists(fullpath))
                         {
-                            // The entry is recorded as a VALUE error on this key under the value's
-                            // name.
+                            // Missing from the fonts folder too: recorded as a VALUE error on this
+                            // key under the value's name.
                             ErrorList.Add(new RegistryError(true, "Fonts missing", reg, valuename, RegistryError.errtype.VALUE));
                         }
                     }
