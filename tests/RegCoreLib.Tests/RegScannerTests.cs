@@ -81,6 +81,7 @@ namespace RegCoreLib.Tests
             RegistryHelper helper = new RegistryHelper();
             Assert.Equal(0, helper.deleteRegKey(key.HKey.ToString()));
             Assert.Equal(0, helper.deleteRegValue(value.HKey.ToString(), value.Value));
+            // Mono's Registry keeps an open key's values in memory: close the scan's keys so it reads the files again.
             errors.ForEach(e => e.HKey.Close());
 
             Assert.Null(Registry.CurrentUser.OpenSubKey(Exts + "." + id + "k"));
