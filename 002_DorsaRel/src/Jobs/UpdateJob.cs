@@ -1,6 +1,4 @@
 using DorsaRel.Models;
-using DorsaRel.Util.Cleaner;
-using DorsaRel.Util.Rescue;
 using DorsaRel.ViewModels;
 using DorsaRel.Util.VersionControl;
 using System.Windows.Threading;

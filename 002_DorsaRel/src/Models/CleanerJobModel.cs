@@ -1,5 +1,4 @@
 using System;
-using RegCoreLib.Job;
 using UtiFramework;
 using DorsaRel.ViewModels;
 using DorsaRel.Services;

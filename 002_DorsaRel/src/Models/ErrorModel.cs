@@ -75,10 +75,10 @@ namespace DorsaRel.Models
         public int delete(Backup backup, bool dobackup)
         {
 
-            // Types other than Key and Value do nothing and still return 0.
+            // Types other than KEY and VALUE do nothing and still return 0.
             switch (_Error.Type)
             {
-                case RegistryError.errtype.Key:
+                case RegistryError.errtype.KEY:
                     // backup is used only when dobackup is true, so it may be null otherwise. If
                     // the export throws, the key is not deleted.
                     if (dobackup)
@@ -86,15 +86,15 @@ namespace DorsaRel.Models
                         backup.ExportRegKey(_Error.HKey);
                     }
 
-                    Win32RegWrapper.GetInstance().deleteRegKey(_Error.HKey.ToString());
+                    regHelper.deleteRegKey(_Error.HKey.ToString());
                                
                     break;
-                case RegistryError.errtype.Value:
+                case RegistryError.errtype.VALUE:
                     if (dobackup)
                     {
                         backup.ExportRegValue(_Error.HKey, _Error.Value);
                     }
-                    Win32RegWrapper.GetInstance().deleteRegValue(_Error.HKey.ToString(), _Error.Value);
+                    regHelper.deleteRegValue(_Error.HKey.ToString(), _Error.Value);
        
                     break;
             }

@@ -1,8 +1,6 @@
 using System;
 using UtiFramework;
 using System.Collections.ObjectModel;
-using RegCoreLib.Detector;
-using RegCoreLib.Detector.Link;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows;

@@ -11,7 +11,6 @@ using DorsaRel.Util;
 using DorsaRel.Windows;
 using DorsaRel.Views;
 using DorsaRel.Services;
-using Visifire.Commons;
 using System.Windows.Media.Animation;
 using System.Windows;
 

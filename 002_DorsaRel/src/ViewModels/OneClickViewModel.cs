@@ -292,8 +292,8 @@ namespace DorsaRel.ViewModels
         public void UpdateConsoleWithCompactAnalyzing(Models.CompactModel compact, string information)
         {
             ConsoleInformation = ConsoleInformation + information + " " + compact.CompactKey.Name + "\r\n";
-            ConsoleInformation = ConsoleInformation + "------Before Compact:" + compact.CompactKey.SizeBefore + "\r\n";
-            ConsoleInformation = ConsoleInformation + "------After Compact:" + compact.CompactKey.SizeBefore + "\r\n";
+            ConsoleInformation = ConsoleInformation + "------Before Compact:" + compact.CompactKey.Sizebefore + "\r\n";
+            ConsoleInformation = ConsoleInformation + "------After Compact:" + compact.CompactKey.Sizeafter + "\r\n";
         }
 
         public void UpdateConsoleWithCompactCompacting(Models.CompactModel compact, string information)

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Forms;
 using RegCoreLib;
-using RegCoreLib.CleanInfo;
 using RegCoreLib.RegCleaner;
 using RegCoreLib.Utility;
 using UtiFramework;

@@ -96,7 +96,7 @@ namespace DorsaRel.ViewModels
             try
             {
                 // Each disk adds one chart model with two slices, used and free.
-                List<Diskinfo> diskinfos = diskmgr.disk_info_1;
+                List<Diskinfo> diskinfos = diskmgr.get_disk_info_1();
                 foreach (Diskinfo diskinfo in diskinfos)
                 {
                     DiskModel diskmodel = new DiskModel();

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using DorsaRel.Models;
 using RegCoreLib.Backup;
 using DorsaRel.ViewModels;
-using DorsaRel.Util.Scanner;
-using RegCoreLib.Scanner;
 
 namespace DorsaRel.Util.VersionControl
 {
