@@ -13,6 +13,18 @@ namespace RegCoreLib.Cleaner
         private FileInfo[] fileArray;
         private DirectoryInfo di;
 
+        /// <summary>
+        /// The folder whose files are listed and removed.
+        /// </summary>
+        protected virtual string TargetPath
+        {
+            get
+            {
+                return Path.Combine(Environment.GetEnvironmentVariable("USERPROFILE"),
+                    @"Local Settings\Application Data\Google\Chrome\User Data\Default\Cache");
+            }
+        }
+
         protected override void ImplementDelete()
         {
             try
@@ -37,9 +49,7 @@ namespace RegCoreLib.Cleaner
             di = null;
             try
             {
-                string targetPath = Path.Combine(Environment.GetEnvironmentVariable("USERPROFILE"),
-                    @"Local Settings\Application Data\Google\Chrome\User Data\Default\Cache");
-                DirectoryInfo folder = new DirectoryInfo(targetPath);
+                DirectoryInfo folder = new DirectoryInfo(TargetPath);
                 fileArray = folder.GetFiles("*.*", SearchOption.AllDirectories);
                 di = folder;
 

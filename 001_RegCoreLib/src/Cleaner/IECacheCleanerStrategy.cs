@@ -14,6 +14,14 @@ namespace RegCoreLib.Cleaner
 		List<FileInfo> fileList = new List<FileInfo>();
 
 		/// <summary>
+		/// The folder whose files are listed and removed.
+		/// </summary>
+		protected virtual Environment.SpecialFolder Folder
+		{
+			get { return Environment.SpecialFolder.InternetCache; }
+		}
+
+		/// <summary>
 		/// Deletes the files of the last scan; one that cannot be deleted is logged and skipped.
 		/// </summary>
 		protected override void ImplementDelete()
@@ -37,7 +45,7 @@ namespace RegCoreLib.Cleaner
 			this.fileList.Clear();
 			try
 			{
-				DirectoryInfo di = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.InternetCache));
+				DirectoryInfo di = new DirectoryInfo(Environment.GetFolderPath(this.Folder));
 
 				foreach (FileInfo fi in di.GetFiles("*.*", SearchOption.AllDirectories))
 				{

@@ -13,6 +13,19 @@ namespace RegCoreLib.Cleaner
     {
         protected FileInfo[] firstLevelFileInfoArray;
 
+        /// <summary>
+        /// The folder under the application data folder, and the pattern of the files removed there.
+        /// </summary>
+        protected virtual string Folder
+        {
+            get { return "\\Real\\RealPlayer"; }
+        }
+
+        protected virtual string Pattern
+        {
+            get { return "cookies*"; }
+        }
+
         protected override void ImplementDelete()
         {
             if (firstLevelFileInfoArray != null)
@@ -28,11 +41,11 @@ namespace RegCoreLib.Cleaner
             {
                 string targetPath = System.Environment.GetFolderPath(
                                 Environment.SpecialFolder.ApplicationData);
-                targetPath = targetPath + "\\Real\\RealPlayer";
+                targetPath = targetPath + this.Folder;
 
                 DirectoryInfo directory = new DirectoryInfo(targetPath);
                 firstLevelFileInfoArray = directory.GetFiles(
-                        "cookies*",
+                        this.Pattern,
                         SearchOption.AllDirectories);
                 foreach (FileInfo fi in firstLevelFileInfoArray)
                 {

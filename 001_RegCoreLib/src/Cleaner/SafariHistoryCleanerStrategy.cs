@@ -1,49 +1,19 @@
-using System;
-using System.IO;
-using RegCoreLib.Utility;
-using RegCoreLib.ErrLog;
-
 namespace RegCoreLib.Cleaner
 {
     /// <summary>
     /// Removes the files named History* (History.plist and its index) in every folder under
     /// %APPDATA%\Apple Computer\Safari.
     /// </summary>
-    class SafariHistoryCleanerStrategy : BaseCleanerStrategy
+    class SafariHistoryCleanerStrategy : RPCookieCleanerStrategy
     {
-        protected FileInfo[] firstLevelFileInfoArray;
-
-        protected override void ImplementDelete()
+        protected override string Folder
         {
-            if (firstLevelFileInfoArray != null)
-            {
-                FileDeletingManager.DeleteFiles(firstLevelFileInfoArray);
-            }
+            get { return "\\Apple Computer\\Safari"; }
         }
 
-        protected override void ImplementScan()
+        protected override string Pattern
         {
-            firstLevelFileInfoArray = null;
-            try
-            {
-                string targetPath = System.Environment.GetFolderPath(
-                                Environment.SpecialFolder.ApplicationData);
-                targetPath = targetPath + "\\Apple Computer\\Safari";
-
-                DirectoryInfo directory = new DirectoryInfo(targetPath);
-                firstLevelFileInfoArray = directory.GetFiles(
-                        "History*",
-                        SearchOption.AllDirectories);
-                foreach (FileInfo fi in firstLevelFileInfoArray)
-                {
-                    FileInfoDictionary.Add(fi.FullName, fi.Length);
-                }
-            }
-            catch (Exception exc)
-            {
-                GarbezoLog.Instance.WriteLog(exc);
-            }
+            get { return "History*"; }
         }
-
     }
 }
