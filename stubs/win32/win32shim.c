@@ -632,6 +632,38 @@ int K32GetProcessMemoryInfo(intptr_t process, PROCESS_MEMORY_COUNTERS *c, uint32
     return 1;
 }
 
+typedef struct { uint32_t dwLength, dwMemoryLoad; uint64_t totalPhys, availPhys, totalPageFile, availPageFile,
+    totalVirtual, availVirtual, availExtendedVirtual; } MEMORYSTATUSEX;
+
+static uint64_t meminfo(const char *file, const char *field)
+{
+    char line[256];
+    unsigned long long kb = 0;
+    size_t n = strlen(field);
+    FILE *f = fopen(file, "r");
+    if (!f) return 0;
+    while (fgets(line, sizeof line, f))
+        if (!strncmp(line, field, n) && line[n] == ':') { sscanf(line + n + 1, "%llu", &kb); break; }
+    fclose(f);
+    return kb * 1024;
+}
+
+/* Physical memory from /proc/meminfo; the page file is memory plus swap (Windows' commit limit);
+ * the virtual figures are this process's user address space and what of it is not yet mapped */
+int GlobalMemoryStatusEx(MEMORYSTATUSEX *m)
+{
+    m->totalPhys = meminfo("/proc/meminfo", "MemTotal");
+    if (!m->totalPhys) return 0;
+    m->availPhys = meminfo("/proc/meminfo", "MemAvailable");
+    m->dwMemoryLoad = (uint32_t)((m->totalPhys - m->availPhys) * 100 / m->totalPhys);
+    m->totalPageFile = m->totalPhys + meminfo("/proc/meminfo", "SwapTotal");
+    m->availPageFile = m->availPhys + meminfo("/proc/meminfo", "SwapFree");
+    m->totalVirtual = sizeof(void *) == 8 ? 1ULL << 47 : 1ULL << 31;
+    m->availVirtual = m->totalVirtual - meminfo("/proc/self/status", "VmSize");
+    m->availExtendedVirtual = 0;
+    return 1;
+}
+
 /* Records the request with its kind and time; never stops the machine */
 int ExitWindowsEx(int flags, int reason)
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Net.NetworkInformation;
-using Microsoft.VisualBasic.Devices;
+using System.Runtime.InteropServices;
 
 namespace RegCoreLib.Monitor
 {
@@ -10,21 +10,46 @@ namespace RegCoreLib.Monitor
     /// </summary>
     public class SystemInfoManager
     {
+        [StructLayout(LayoutKind.Sequential)]
+        private struct MEMORYSTATUSEX
+        {
+            public uint dwLength;
+            public uint dwMemoryLoad;
+            public ulong ullTotalPhys;
+            public ulong ullAvailPhys;
+            public ulong ullTotalPageFile;
+            public ulong ullAvailPageFile;
+            public ulong ullTotalVirtual;
+            public ulong ullAvailVirtual;
+            public ulong ullAvailExtendedVirtual;
+        }
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool GlobalMemoryStatusEx(ref MEMORYSTATUSEX lpBuffer);
+
         /// <summary>
-        /// Physical and virtual memory as "N MB" text, and the used share of physical memory in
-        /// percent, for example 6144 MB used of 8192 MB gives 75.
+        /// Physical memory, page file and virtual memory as "N MB" text, and the used share of
+        /// physical memory in percent, for example 6144 MB used of 8192 MB gives 75. Null when
+        /// Windows does not answer.
         /// </summary>
         public SystemMemoryInfo getMemoryInfo()
         {
-            ComputerInfo info = new ComputerInfo();
-            ulong used = info.TotalPhysicalMemory - info.AvailablePhysicalMemory;
+            MEMORYSTATUSEX status = new MEMORYSTATUSEX();
+            status.dwLength = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX));
+            if (!GlobalMemoryStatusEx(ref status))
+            {
+                return null;
+            }
+            ulong used = status.ullTotalPhys - status.ullAvailPhys;
             SystemMemoryInfo memInfo = new SystemMemoryInfo();
-            memInfo.Memory_totalphys = ToMB(info.TotalPhysicalMemory);
-            memInfo.Memory_availphys = ToMB(info.AvailablePhysicalMemory);
+            memInfo.Memory_totalphys = ToMB(status.ullTotalPhys);
+            memInfo.Memory_availphys = ToMB(status.ullAvailPhys);
             memInfo.Memory_usagephys = ToMB(used);
-            memInfo.Memory_usagePercentagephys = Math.Round(used * 100.0 / info.TotalPhysicalMemory, 1);
-            memInfo.Memory_totalvirtual = ToMB(info.TotalVirtualMemory);
-            memInfo.Memory_availvirtual = ToMB(info.AvailableVirtualMemory);
+            memInfo.Memory_usagePercentagephys = Math.Round(used * 100.0 / status.ullTotalPhys, 1);
+            memInfo.Memory_totalpagefile = ToMB(status.ullTotalPageFile);
+            memInfo.Memory_availpagefile = ToMB(status.ullAvailPageFile);
+            memInfo.Memory_totalvirtual = ToMB(status.ullTotalVirtual);
+            memInfo.Memory_availvirtual = ToMB(status.ullAvailVirtual);
             return memInfo;
         }
 
