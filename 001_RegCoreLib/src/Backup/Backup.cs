@@ -91,9 +91,9 @@ namespace RegCoreLib.Backup
                         strValue = hKey.GetValue(valueName) as string;
                         Utility.IOUtility.FileAppend(strNewFile, "");
                         Utility.IOUtility.FileAppend(strNewFile, "[" + hKey.Name + "]");
-                        // Backslashes are doubled in the name and the data, because .reg syntax
-                        // treats them as escapes.
-                        Utility.IOUtility.FileAppend(strNewFile, "\"" + valueName.Replace("\\", "\\\\") + "\"" + "=" + "\"" + strValue.Replace("\\", "\\\\") + "\"");
+                        // Backslashes are doubled and quotes escaped in the name and the data,
+                        // because .reg syntax treats them as escapes.
+                        Utility.IOUtility.FileAppend(strNewFile, "\"" + valueName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"" + "=" + "\"" + strValue.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
                         break;
                     case RegistryValueKind.DWord:
                         uint dwValue = Convert.ToUInt32(hKey.GetValue(valueName));

@@ -71,23 +71,21 @@ namespace RegCoreLib.Cleaner
 				strategyImplementer.StrategyName="History";
 			}
 			else if (strategyType.Equals(CleanerStrategyConstant.GC_Cookie)){
-				// Each Chrome branch carries its own ApplicationName string, unlike the Firefox
-				// and Internet Explorer branches, which share one.
 				strategyImplementer =new GCCookieCleanerStrategy();
 				strategyImplementer.Type = CleanerStrategyConstant.GC_Cookie;
-				strategyImplementer.ApplicationName = "Google Cookie";
+				strategyImplementer.ApplicationName = "Google Chrome";
 				strategyImplementer.StrategyName ="Cookie";
 			}
 			else if (strategyType.Equals(CleanerStrategyConstant.GC_Cache)){
 				strategyImplementer = new GCCacheCleanerStrategy();
 				strategyImplementer.Type = CleanerStrategyConstant.GC_Cache;
-				strategyImplementer.ApplicationName ="Google Cache";
+				strategyImplementer.ApplicationName ="Google Chrome";
 				strategyImplementer.StrategyName = "Cache";
 			}
 			else if (strategyType.Equals(CleanerStrategyConstant.GC_Download)){
 				strategyImplementer = new GCDownloadCleanerStrategy();
 				strategyImplementer.Type = CleanerStrategyConstant.GC_Download;
-				strategyImplementer.ApplicationName = "Google Download";
+				strategyImplementer.ApplicationName = "Google Chrome";
 				strategyImplementer.StrategyName = "Download";
 			}
 			else if (strategyType.Equals(CleanerStrategyConstant.GC_History)){

@@ -9,8 +9,8 @@ namespace RegCoreLib.Cleaner
 		DirectoryInfo di;
 
 		/// <summary>
-		/// Relies on di from ImplementScan. Only files directly inside the cookie folder are
-		/// removed, whatever their extension.
+		/// Relies on di from ImplementScan. Removes what the scan lists: the files of the cookie
+		/// folder and its subfolders, ".dat" files skipped.
 		/// </summary>
 		protected override void ImplementDelete()
 		{
@@ -18,8 +18,9 @@ namespace RegCoreLib.Cleaner
 
 			try
 			{
-				foreach(FileInfo fi in this.di.GetFiles())
+				foreach(FileInfo fi in this.di.GetFiles("*.*", SearchOption.AllDirectories))
 				{
+					if (Path.GetExtension(fi.Name) == ".dat") continue;
 					tempfile = fi;
 					try
 					{

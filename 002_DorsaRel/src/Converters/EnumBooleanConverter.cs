@@ -35,7 +35,10 @@ namespace DorsaRel.Converters
             if (parameterString == null)
                 return DependencyProperty.UnsetValue;
 
-            // The parameter is parsed into the target enum type. The incoming bool is not read.
+            // An unchecked button writes nothing back; a checked one gives its parameter parsed
+            // into the target enum type.
+            if (!true.Equals(value))
+                return Binding.DoNothing;
             return Enum.Parse(targetType, parameterString);
         }
     }

@@ -119,8 +119,8 @@ namespace DorsaRel.Models
                 Console.WriteLine("NUll STRATEGY!");
                 return;
             }
-            // The list is not cleared first, so a second Scan appends to entries already present
-            // unless Delete ran in between.
+            // The list is cleared first, so a second Scan shows each file once.
+            fileInfoList.Clear();
             baseStrategy.Scan();
             int count = 0;
             FileDirectoryInfo info;
