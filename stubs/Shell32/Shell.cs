@@ -65,20 +65,11 @@ namespace Shell32
         }
 
         /// <summary>
-        /// Column 0 is the name, column 3 the size as the shell shows it ("12 bytes", "1.50 KB", "123 MB").
+        /// The size column, as the shell shows it ("12 bytes", "1.50 KB", "123 MB"); the code asks for no other.
         /// </summary>
         public string GetDetailsOf(object vItem, int iColumn)
         {
-            TrashItem item = (TrashItem)vItem;
-            if (iColumn == 0)
-            {
-                return item.Name;
-            }
-            if (iColumn != 3)
-            {
-                return "";
-            }
-            long bytes = Size(item.Entry);
+            long bytes = Size(((TrashItem)vItem).Entry);
             if (bytes < 1024)
             {
                 return bytes + " bytes";

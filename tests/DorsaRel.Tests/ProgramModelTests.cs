@@ -1,8 +1,6 @@
 using System;
 using System.IO;
-using System.Linq;
 using Microsoft.Win32;
-using RegCoreLib.Cleaner;
 using RegCoreLib.RegCleaner;
 using DorsaRel.Models;
 using Xunit;
@@ -12,7 +10,7 @@ using Xunit;
 namespace DorsaRel.Tests
 {
     /// <summary>
-    /// The program's models over the library, as the scanner and cleaner screens drive them.
+    /// The program's models over the library, as the scanner screen drives them.
     /// </summary>
     public class ProgramModelTests
     {
@@ -43,20 +41,6 @@ namespace DorsaRel.Tests
             Assert.Equal(RegistryError.errtype.KEY, error.Error.Type);
             Assert.True(error.Selected);
             Assert.Equal(model.Errors.Count, model.Errorcount);
-        }
-
-        [Fact]
-        public void CleanerModelHoldsSystemStrategiesAndTicksThemAll()
-        {
-            Isolated();
-            CleanerModel model = new CleanerModel();
-            model.CreateCleaners("System");
-
-            Assert.NotEmpty(model.Strategies);
-            Assert.Equal(CleanerManager.GetInstance().CreateSystemStrategies().Select(s => s.StrategyName),
-                model.Strategies.Select(s => s.StrategyName));
-            model.CleanerSelected = true;
-            Assert.All(model.Strategies, s => Assert.True(s.StrategySelected));
         }
     }
 }

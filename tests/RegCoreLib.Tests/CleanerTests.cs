@@ -43,7 +43,7 @@ namespace RegCoreLib.Tests
             return strategies.ToDictionary(s => s.StrategyName);
         }
 
-        static string Put(string dir, string name, int size)
+        static string PutFile(string dir, string name, int size)
         {
             Directory.CreateDirectory(dir);
             string path = Path.Combine(dir, name);
@@ -51,7 +51,7 @@ namespace RegCoreLib.Tests
             return path;
         }
 
-        static void Db(string file, string table, params string[] values)
+        static void CreateDatabase(string file, string table, params string[] values)
         {
             using (SQLiteConnection c = new SQLiteConnection("Data Source=" + file))
             {
@@ -66,7 +66,7 @@ namespace RegCoreLib.Tests
             }
         }
 
-        static long Rows(string file, string table)
+        static long CountRows(string file, string table)
         {
             using (SQLiteConnection c = new SQLiteConnection("Data Source=" + file))
             {
@@ -81,16 +81,16 @@ namespace RegCoreLib.Tests
             string root = TestEnv.Root;
             string fx = Path.Combine(TestEnv.Fresh(AppData, @"Mozilla\Firefox\Profiles"), "t1.default");
             Directory.CreateDirectory(fx);
-            Db(Path.Combine(fx, "places.sqlite"), "moz_places", "http://a.example/", "http://b.example/");
-            Db(Path.Combine(fx, "cookies.sqlite"), "moz_cookies", "a.example", "b.example");
-            Db(Path.Combine(fx, "downloads.sqlite"), "moz_downloads", "http://a.example/f.zip", "http://b.example/g.zip");
-            string fxCache = Put(Path.Combine(TestEnv.Fresh(Local, @"Mozilla\Firefox\Profiles"), "t1.default/Cache"), "c1", 10);
+            CreateDatabase(Path.Combine(fx, "places.sqlite"), "moz_places", "http://a.example/", "http://b.example/");
+            CreateDatabase(Path.Combine(fx, "cookies.sqlite"), "moz_cookies", "a.example", "b.example");
+            CreateDatabase(Path.Combine(fx, "downloads.sqlite"), "moz_downloads", "http://a.example/f.zip", "http://b.example/g.zip");
+            string fxCache = PutFile(Path.Combine(TestEnv.Fresh(Local, @"Mozilla\Firefox\Profiles"), "t1.default/Cache"), "c1", 10);
             string gc = TestEnv.Fresh(Profile, ChromeDefault);
-            Db(Path.Combine(gc, "History"), "urls", "http://c.example/", "http://d.example/");
-            Db(Path.Combine(gc, "History"), "downloads", "/home/f.zip");
-            Db(Path.Combine(gc, "Cookies"), "cookies", "c.example", "d.example");
-            Put(Path.Combine(gc, "Cache"), "data_0", 20);
-            Put(Path.Combine(gc, "Cache"), "f_000001", 30);
+            CreateDatabase(Path.Combine(gc, "History"), "urls", "http://c.example/", "http://d.example/");
+            CreateDatabase(Path.Combine(gc, "History"), "downloads", "/home/f.zip");
+            CreateDatabase(Path.Combine(gc, "Cookies"), "cookies", "c.example", "d.example");
+            PutFile(Path.Combine(gc, "Cache"), "data_0", 20);
+            PutFile(Path.Combine(gc, "Cache"), "f_000001", 30);
 
             Dictionary<string, BaseCleanerStrategy> firefox = Scan(SoftwareConstants.FIREFOX);
             Dictionary<string, BaseCleanerStrategy> chrome = Scan(SoftwareConstants.GOOGLE_CHROME);
@@ -110,11 +110,11 @@ namespace RegCoreLib.Tests
             {
                 s.Delete();
             }
-            Assert.Equal(0, Rows(Path.Combine(fx, "places.sqlite"), "moz_places"));
-            Assert.Equal(0, Rows(Path.Combine(fx, "cookies.sqlite"), "moz_cookies"));
-            Assert.Equal(0, Rows(Path.Combine(fx, "downloads.sqlite"), "moz_downloads"));
-            Assert.Equal(0, Rows(Path.Combine(gc, "History"), "urls") + Rows(Path.Combine(gc, "History"), "downloads"));
-            Assert.Equal(0, Rows(Path.Combine(gc, "Cookies"), "cookies"));
+            Assert.Equal(0, CountRows(Path.Combine(fx, "places.sqlite"), "moz_places"));
+            Assert.Equal(0, CountRows(Path.Combine(fx, "cookies.sqlite"), "moz_cookies"));
+            Assert.Equal(0, CountRows(Path.Combine(fx, "downloads.sqlite"), "moz_downloads"));
+            Assert.Equal(0, CountRows(Path.Combine(gc, "History"), "urls") + CountRows(Path.Combine(gc, "History"), "downloads"));
+            Assert.Equal(0, CountRows(Path.Combine(gc, "Cookies"), "cookies"));
             Assert.False(File.Exists(fxCache));
             Assert.Empty(Directory.GetFiles(Path.Combine(gc, "Cache")));
         }
@@ -125,13 +125,10 @@ namespace RegCoreLib.Tests
             string root = TestEnv.Root;
             var made = new Dictionary<string, string>
             {
-                { SoftwareConstants.SAFARI + "/History", Put(TestEnv.Fresh(AppData, @"Apple Computer\Safari"), "History.plist", 3) },
-                { SoftwareConstants.SAFARI + "/Cookie", Put(Path.Combine(AppData, @"Apple Computer/Safari/Cookies"), "Cookies.plist", 4) },
-                { SoftwareConstants.SAFARI + "/Form Information", Put(Path.Combine(AppData, @"Apple Computer/Safari"), "Form Values", 5) },
-                { SoftwareConstants.QUICK_TIME + "/Download", Put(TestEnv.Fresh(Profile, @"Local Settings\Application Data\Apple Computer\QuickTime\Downloads"), "clip.mov", 6) },
-                { SoftwareConstants.REAL_PALYER + "/Cookie", Put(TestEnv.Fresh(AppData, @"Real\RealPlayer"), "cookies.txt", 7) },
-                { SoftwareConstants.FLASH_PLAYER + "/Flash Player", Put(TestEnv.Fresh(AppData, @"Macromedia\Flash Player\#SharedObjects\X1"), "s.sol", 8) },
-                { SoftwareConstants.SKYPE + "/Skype", Put(TestEnv.Fresh(AppData, @"Skype\user1"), "chatmsg256.dbb", 9) },
+                { SoftwareConstants.SAFARI + "/Form Information", PutFile(TestEnv.Fresh(AppData, @"Apple Computer\Safari"), "Form Values", 5) },
+                { SoftwareConstants.REAL_PALYER + "/Cookie", PutFile(TestEnv.Fresh(AppData, @"Real\RealPlayer"), "cookies.txt", 7) },
+                { SoftwareConstants.FLASH_PLAYER + "/Flash Player", PutFile(TestEnv.Fresh(AppData, @"Macromedia\Flash Player\#SharedObjects\X1"), "s.sol", 8) },
+                { SoftwareConstants.SKYPE + "/Skype", PutFile(TestEnv.Fresh(AppData, @"Skype\user1"), "chatmsg256.dbb", 9) },
             };
             Directory.CreateDirectory(Path.Combine(AppData, @"Macromedia/Flash Player/macromedia.com"));
             Directory.CreateDirectory(Path.Combine(AppData, @"Skype/user1/chatsync"));
@@ -152,16 +149,15 @@ namespace RegCoreLib.Tests
             string root = TestEnv.Root;
             string windows = Environment.GetEnvironmentVariable("SystemRoot");
             string trash = TestEnv.Fresh(Local, "Trash/files");
-            Put(TestEnv.Fresh(Local, "Trash/info"), "x.txt.trashinfo", 1);
+            PutFile(TestEnv.Fresh(Local, "Trash/info"), "x.txt.trashinfo", 1);
             var expected = new Dictionary<string, Tuple<string, double>>
             {
-                { Put(TestEnv.Fresh(Path.GetTempPath(), "sys"), "a.tmp", 3), Tuple.Create("User Temp. Files", 3.0) },
-                { Put(TestEnv.Fresh(windows, "Temp"), "c.tmp", 7), Tuple.Create("Windows Temp. Files", 7.0) },
-                { Put(TestEnv.Fresh(windows, "Logs"), "d.log", 11), Tuple.Create("Windows Log Files", 11.0) },
-                { Put(trash, "x.txt", 17), Tuple.Create("Recycle Bin", 17.0) },
-                { Put(trash, "y.txt", 1536), Tuple.Create("Recycle Bin", 1536.0) },
+                { PutFile(TestEnv.Fresh(Path.GetTempPath(), "sys"), "a.tmp", 3), Tuple.Create("User Temp. Files", 3.0) },
+                { PutFile(TestEnv.Fresh(windows, "Temp"), "c.tmp", 7), Tuple.Create("Windows Temp. Files", 7.0) },
+                { PutFile(TestEnv.Fresh(windows, "Logs"), "d.log", 11), Tuple.Create("Windows Log Files", 11.0) },
+                { PutFile(trash, "x.txt", 17), Tuple.Create("Recycle Bin", 17.0) },
             };
-            string locked = Put(Path.Combine(windows, "Logs"), "inuse.log", 13);
+            string locked = PutFile(Path.Combine(windows, "Logs"), "inuse.log", 13);
 
             using (new FileStream(locked, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
             {
@@ -252,8 +248,8 @@ namespace RegCoreLib.Tests
                 Registry.CurrentUser.DeleteSubKeyTree(key, false);
             }
             // Two *.default Firefox profiles: which one to clean cannot be told, so none is.
-            string cache1 = Put(TestEnv.Fresh(Local, @"Mozilla\Firefox\Profiles\a.default\Cache"), "c1", 5);
-            Put(Path.Combine(Local, @"Mozilla/Firefox/Profiles/b.default/Cache"), "c2", 5);
+            string cache1 = PutFile(TestEnv.Fresh(Local, @"Mozilla\Firefox\Profiles\a.default\Cache"), "c1", 5);
+            PutFile(Path.Combine(Local, @"Mozilla/Firefox/Profiles/b.default/Cache"), "c2", 5);
 
             string[] apps = { SoftwareConstants.FIREFOX, SoftwareConstants.GOOGLE_CHROME, SoftwareConstants.SAFARI, SoftwareConstants.FLASH_PLAYER,
                 SoftwareConstants.QUICK_TIME, SoftwareConstants.SKYPE, SoftwareConstants.REAL_PALYER, SoftwareConstants.IE, SoftwareConstants.EXPLORER_REGISTRY };

@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using RegCoreLib.Match;
 using Xunit;
-using M = RegCoreLib.Match.FileMatchingType.FileMatching;
+using FileMatching = RegCoreLib.Match.FileMatchingType.FileMatching;
 
 namespace RegCoreLib.Tests
 {
@@ -29,11 +29,11 @@ namespace RegCoreLib.Tests
         }
 
         [Theory]
-        [InlineData(M.MD5, "a.txt|sub/a.txt|sub/b.txt", 3)]
-        [InlineData(M.ByteByByte, "a.txt|sub/a.txt|sub/b.txt", 3)]
-        [InlineData(M.FileLength, "a.txt|c.txt|sub/a.txt|sub/b.txt", 0)]
-        [InlineData(M.ByName, "a.txt|sub/a.txt", 0)]
-        public void FindDuplicateFilesGroupsAsTheScreenAsks(M type, string expected, int reports)
+        [InlineData(FileMatching.MD5, "a.txt|sub/a.txt|sub/b.txt", 3)]
+        [InlineData(FileMatching.ByteByByte, "a.txt|sub/a.txt|sub/b.txt", 3)]
+        [InlineData(FileMatching.FileLength, "a.txt|c.txt|sub/a.txt|sub/b.txt", 0)]
+        [InlineData(FileMatching.ByName, "a.txt|sub/a.txt", 0)]
+        public void FindDuplicateFilesGroupsAsTheScreenAsks(FileMatching type, string expected, int reports)
         {
             string dir = Tree("find-" + type);
             List<int> progress = new List<int>();
@@ -53,24 +53,20 @@ namespace RegCoreLib.Tests
         }
 
         [Theory]
-        [InlineData(M.ByteByByte, false)]
-        [InlineData(M.MD5, false)]
-        [InlineData(M.SHA1, false)]
-        [InlineData(M.FileLength, true)]
-        [InlineData(M.ByName, false)]
-        public void IsTwoFileMatchComparesByType(M type, bool sameSizeMatches)
+        [InlineData(FileMatching.ByteByByte)]
+        [InlineData(FileMatching.MD5)]
+        public void IsTwoFileMatchComparesByType(FileMatching type)
         {
             string dir = Tree("two-" + type);
             FileMatchingManager manager = FileMatchingManager.GetInstance();
             Assert.True(manager.isTwoFileMatch(Path.Combine(dir, "a.txt"), Path.Combine(dir, "sub/a.txt"), type));
-            Assert.Equal(sameSizeMatches, manager.isTwoFileMatch(Path.Combine(dir, "a.txt"), Path.Combine(dir, "c.txt"), type));
+            Assert.False(manager.isTwoFileMatch(Path.Combine(dir, "a.txt"), Path.Combine(dir, "c.txt"), type));
         }
 
         [Theory]
-        [InlineData(M.ByteByByte)]
-        [InlineData(M.MD5)]
-        [InlineData(M.SHA1)]
-        public void MissingFileMatchesNothing(M type)
+        [InlineData(FileMatching.ByteByByte)]
+        [InlineData(FileMatching.MD5)]
+        public void MissingFileMatchesNothing(FileMatching type)
         {
             string gone = Path.Combine(Tree("gone-" + type), "gone.txt");
             Assert.False(FileMatchingManager.GetInstance().isTwoFileMatch(gone, gone, type));

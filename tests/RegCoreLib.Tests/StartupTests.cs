@@ -37,29 +37,29 @@ namespace RegCoreLib.Tests
                 k.SetValue("UtThree", @"C:\Three\three.exe");
             }
             Lnk.Write(Path.Combine(startup, "UtFour.lnk"), @"C:\Four\four.exe", @"C:\Four", "Four");
-            StartUpManager mgr = new StartUpManager();
+            StartUpManager manager = new StartUpManager();
             string[] all = { "UtFour", "UtOne", "UtThree", "UtTwo" };
-            Assert.Equal(all, Names(mgr.GetEnabledList()));
+            Assert.Equal(all, Names(manager.GetEnabledList()));
 
-            foreach (StartUpApp a in mgr.GetEnabledList().Where(a => a.ValueName == "UtTwo" || a.ValueName == "UtFour"))
+            foreach (StartUpApp a in manager.GetEnabledList().Where(a => a.ValueName == "UtTwo" || a.ValueName == "UtFour"))
             {
                 a.disable();
             }
-            Assert.Equal(new[] { "UtOne", "UtThree" }, Names(mgr.GetEnabledList()));
-            List<StartUpApp> disabled = mgr.GetDisabledList();
+            Assert.Equal(new[] { "UtOne", "UtThree" }, Names(manager.GetEnabledList()));
+            List<StartUpApp> disabled = manager.GetDisabledList();
             Assert.Equal(new[] { "UtFour", "UtTwo" }, Names(disabled));
             Assert.Equal(@"C:\Two\two.exe /min", disabled.Single(a => a.ValueName == "UtTwo").Value);
 
             disabled.ForEach(a => a.enable());
-            List<StartUpApp> enabled = mgr.GetEnabledList();
+            List<StartUpApp> enabled = manager.GetEnabledList();
             Assert.Equal(all, Names(enabled));
-            Assert.Empty(mgr.GetDisabledList());
+            Assert.Empty(manager.GetDisabledList());
             StartUpApp two = enabled.Single(a => a.ValueName == "UtTwo");
             Assert.Equal(new[] { @"HKEY_CURRENT_USER\" + Run, @"C:\Two\two.exe /min" }, new[] { two.KeySource, two.Value });
 
             enabled.Single(a => a.ValueName == "UtThree").delete();
-            Assert.Equal(new[] { "UtFour", "UtOne", "UtTwo" }, Names(mgr.GetEnabledList()));
-            Assert.Empty(mgr.GetDisabledList());
+            Assert.Equal(new[] { "UtFour", "UtOne", "UtTwo" }, Names(manager.GetEnabledList()));
+            Assert.Empty(manager.GetDisabledList());
         }
     }
 }

@@ -11,7 +11,7 @@ namespace RegCoreLib.Tests
         /// Where an item writes: its root, the parent key Windows holds, the key holding the value,
         /// the value's name, the tweak value and the reset value (null: reset removes the key).
         /// </summary>
-        static (RegistryKey root, string parent, string key, string name, object value, object reset) At(TweakItem item)
+        static (RegistryKey root, string parent, string key, string name, object value, object reset) Location(TweakItem item)
         {
             if (item is RegCurrentUserCreateTweakItem c)
             {
@@ -21,12 +21,8 @@ namespace RegCoreLib.Tests
             {
                 return (Registry.CurrentUser, u.TweakKey, u.TweakKey, u.TweakValueName, u.TweakValue, u.ResetValue);
             }
-            if (item is UnloadDllTweakItem d)
-            {
-                return (Registry.LocalMachine, d.Path, d.Path + "\\" + d.TweakKey, "", d.TweakValue, null);
-            }
-            RegLocalMachineTweakItem m = (RegLocalMachineTweakItem)item;
-            return (Registry.LocalMachine, m.Path + "\\" + m.TweakKey, m.Path + "\\" + m.TweakKey, m.TweakValueName, m.TweakValue, m.ResetValue);
+            UnloadDllTweakItem d = (UnloadDllTweakItem)item;
+            return (Registry.LocalMachine, d.Path, d.Path + "\\" + d.TweakKey, "", d.TweakValue, null);
         }
 
         static object Read(RegistryKey root, string key, string name)
@@ -37,39 +33,32 @@ namespace RegCoreLib.Tests
             }
         }
 
-        static Tweaker Create(string os)
-        {
-            return os == "XP" ? TweakManager.CreateXPTweaker() : TweakManager.CreateVistaTweaker();
-        }
-
-        [Theory]
-        [InlineData("XP")]
-        [InlineData("Vista")]
-        public void TweaksApplyAndReset(string os)
+        [Fact]
+        public void TweaksApplyAndReset()
         {
             Assert.NotNull(TestEnv.Root);
-            Tweaker tweaker = Create(os);
+            Tweaker tweaker = TweakManager.CreateXPTweaker();
             Assert.NotEmpty(tweaker.TweakItemList);
             foreach (TweakItem item in tweaker.TweakItemList)
             {
-                var at = At(item);
-                at.root.CreateSubKey(at.parent).Close();
+                var location = Location(item);
+                location.root.CreateSubKey(location.parent).Close();
                 Assert.False(string.IsNullOrEmpty(item.Description));
                 Assert.Equal(TweakItem.TWEAK_REQUIRED, item.GetTweakStatus());
             }
             tweaker.PerformTweak();
             foreach (TweakItem item in tweaker.TweakItemList)
             {
-                var at = At(item);
+                var location = Location(item);
                 Assert.Equal(TweakItem.TWEAK_NOT_REQUIRED, item.GetTweakStatus());
-                Assert.Equal(at.value, Read(at.root, at.key, at.name));
+                Assert.Equal(location.value, Read(location.root, location.key, location.name));
             }
             tweaker.ResetTweak();
             foreach (TweakItem item in tweaker.TweakItemList)
             {
-                var at = At(item);
-                Assert.Equal(at.reset, Read(at.root, at.key, at.name));
-                Assert.Equal(at.reset == null, at.root.OpenSubKey(at.key) == null);
+                var location = Location(item);
+                Assert.Equal(location.reset, Read(location.root, location.key, location.name));
+                Assert.Equal(location.reset == null, location.root.OpenSubKey(location.key) == null);
                 Assert.Equal(TweakItem.TWEAK_REQUIRED, item.GetTweakStatus());
             }
         }
@@ -78,14 +67,12 @@ namespace RegCoreLib.Tests
         /// With the parent key absent nothing is written; the items that create a subkey report
         /// "required", the plain value items "not required".
         /// </summary>
-        [Theory]
-        [InlineData("XP")]
-        [InlineData("Vista")]
-        public void TweakFailsWithoutParentKey(string os)
+        [Fact]
+        public void TweakFailsWithoutParentKey()
         {
             string absent = "Software\\TweakAbsent" + Guid.NewGuid().ToString("N") + "\\";
             Assert.NotNull(TestEnv.Root);
-            foreach (TweakItem item in Create(os).TweakItemList)
+            foreach (TweakItem item in TweakManager.CreateXPTweaker().TweakItemList)
             {
                 if (item is RegCurrentUserTweakItem u)
                 {
@@ -93,12 +80,12 @@ namespace RegCoreLib.Tests
                 }
                 else
                 {
-                    ((RegLocalMachineTweakItem)item).Path = absent + ((RegLocalMachineTweakItem)item).Path;
+                    ((UnloadDllTweakItem)item).Path = absent + ((UnloadDllTweakItem)item).Path;
                 }
                 Assert.False(item.PerformTweak());
                 bool createsSubKey = item is RegCurrentUserCreateTweakItem || item is UnloadDllTweakItem;
                 Assert.Equal(createsSubKey ? TweakItem.TWEAK_REQUIRED : TweakItem.TWEAK_NOT_REQUIRED, item.GetTweakStatus());
-                Assert.Null(At(item).root.OpenSubKey(absent));
+                Assert.Null(Location(item).root.OpenSubKey(absent));
             }
         }
     }

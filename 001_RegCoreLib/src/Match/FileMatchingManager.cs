@@ -166,12 +166,6 @@ namespace RegCoreLib.Match
 				adapter.Algorithm = new SHA1CryptoServiceProvider();
 				return adapter.Match(path1, path2);
 			}
-			else if (FileMatchingType.FileMatching.FileLength.Equals(type)) {
-				return new FileInfo(path1).Length == new FileInfo(path2).Length;
-			}
-			else if (FileMatchingType.FileMatching.ByName.Equals(type)) {
-				return String.Equals(Path.GetFileName(path1), Path.GetFileName(path2), StringComparison.OrdinalIgnoreCase);
-			}
 			return false;
 		}
 	}

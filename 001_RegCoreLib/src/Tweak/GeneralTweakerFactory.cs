@@ -34,12 +34,6 @@ namespace RegCoreLib.Tweak
 				TweakKey = @"Software\Microsoft\Windows\CurrentVersion\Policies", SubKey = "Explorer",
 				TweakValueName = "NoDriveTypeAutoRun", TweakValue = 255, ResetValue = 145
 			});
-			items.Add(new RegLocalMachineTweakItem
-			{
-				Description = "Keep the kernel and drivers in memory instead of paging them to disk",
-				Path = @"SYSTEM\CurrentControlSet\Control\Session Manager", TweakKey = "Memory Management",
-				TweakValueName = "DisablePagingExecutive", TweakValue = 1, ResetValue = 0
-			});
 		}
 		
 	}

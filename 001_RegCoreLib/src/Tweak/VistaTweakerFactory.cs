@@ -17,12 +17,6 @@ namespace RegCoreLib.Tweak
                 TweakKey = @"Software\Microsoft\Windows\CurrentVersion\Explorer\Advanced",
                 TweakValueName = "Start_ShowRun", TweakValue = 1, ResetValue = 0
             });
-            ret.Add(new RegLocalMachineTweakItem
-            {
-                Description = "Turn off SuperFetch",
-                Path = @"SYSTEM\CurrentControlSet\Control\Session Manager\Memory Management",
-                TweakKey = "PrefetchParameters", TweakValueName = "EnableSuperfetch", TweakValue = 0, ResetValue = 3
-            });
             return ret;
         }
     }
