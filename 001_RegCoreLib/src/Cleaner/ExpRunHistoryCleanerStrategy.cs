@@ -14,12 +14,20 @@ namespace RegCoreLib.Cleaner
 		/// </summary>
 		private List<string> valueList;
 		private RegistryKey regKey;
+
+		/// <summary>
+		/// The key under HKCU whose values are listed and removed.
+		/// </summary>
+		protected virtual string KeyPath
+		{
+			get { return "Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\RunMRU"; }
+		}
 		
 		protected override void ImplementDelete()
 		{
 			try
 			{
-				regKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\RunMRU", true);
+				regKey = Registry.CurrentUser.OpenSubKey(KeyPath, true);
 				
 				// DeleteValue throws for a name that no longer exists. That ends the loop, and the
 				// remaining names stay.
@@ -41,14 +49,14 @@ namespace RegCoreLib.Cleaner
 			
 			valueList = new List<string>();
 	        
-			regKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\RunMRU");
+			regKey = Registry.CurrentUser.OpenSubKey(KeyPath);
 			
 			
 			try
 			{
 				string valname;
 				
-				// If RunMRU is absent, regKey is null. The exception is logged and valueList stays
+				// If the key is absent, regKey is null. The exception is logged and valueList stays
 				// empty.
 				string[] valuenames = regKey.GetValueNames();
 
