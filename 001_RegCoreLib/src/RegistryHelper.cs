@@ -71,13 +71,13 @@ namespace RegCoreLib
         [DllImport("advapi32.dll")]
         public static extern int RegRestoreKey(IntPtr hKey, string lpFile, int dwFlags);
         [DllImport("advapi32.dll")]
-        public static extern int RegFlushKey(int hKey);
+        public static extern int RegFlushKey(IntPtr hKey);
 
         [DllImport("advapi32.dll", EntryPoint = "RegOpenKey", SetLastError = true)]
-        public static extern int RegOpenKeyA(uint hKey, string lpSubKey, ref int phkResult);
+        public static extern int RegOpenKeyA(UIntPtr hKey, string lpSubKey, ref IntPtr phkResult);
         [DllImport("advapi32.dll", EntryPoint = "RegReplaceKey", SetLastError = true)]
         public static extern int RegReplaceKeyA(
-                                            int hKey, // handle of open key 
+                                            IntPtr hKey, // handle of open key 
                                             string lpSubKey,    // address of name of subkey to replace 
                                             string lpNewFile,    // address of filename for new data 
                                             string lpOldFile    // address of filename for backup file 
@@ -86,9 +86,9 @@ namespace RegCoreLib
         [DllImport("advapi32.dll")]
         public static extern int RegCloseKey(int hKey);
         [DllImport("advapi32.dll", EntryPoint = "RegSaveKey", SetLastError = true)]
-        public static extern int RegSaveKeyA(int hKey, // handle to key where save begins 
+        public static extern int RegSaveKeyA(IntPtr hKey, // handle to key where save begins 
                                            string lpFile,	// address of filename to save to 
-                                           int lpSecurityAttributes 	// address of security structure 
+                                           IntPtr lpSecurityAttributes 	// address of security structure 
                                            );
         #endregion
 
@@ -278,7 +278,7 @@ namespace RegCoreLib
         public int saveRegKey(string key, string fileNew)
         {
             int statusFlag = 0;
-            int openedKey = 0;
+            IntPtr openedKey = IntPtr.Zero;
             int firstSpace = key.IndexOf("\\");
             string subKey = key.Substring(firstSpace + 1);
             string[] words = key.Split('\\');
@@ -288,15 +288,13 @@ namespace RegCoreLib
 
             Permission.SetPrivilege(Privileges.backup);
 
-            // This call uses the int-handle import, so the root handle is passed as a uint and the
-            // opened handle comes back as an int.
-            int result = RegOpenKeyA((uint)hBaseKey, subKey, ref openedKey);
+            int result = RegOpenKeyA(hBaseKey, subKey, ref openedKey);
 
             if (result == 0)
             {
                 Thread.BeginCriticalRegion();
                 RegFlushKey(openedKey);
-                statusFlag = RegSaveKeyA(openedKey, fileNew, 0);
+                statusFlag = RegSaveKeyA(openedKey, fileNew, IntPtr.Zero);
                 RegCloseKey(openedKey);
                 Thread.EndCriticalRegion();
             }
@@ -310,7 +308,7 @@ namespace RegCoreLib
         public int replaceRegKey(string key, string fileNew, string fileOld)
         {
             int statusFlag = 0;
-            int openedKey = 0;
+            IntPtr openedKey = IntPtr.Zero;
             int firstSpace = key.IndexOf("\\");
             string subKey = key.Substring(firstSpace + 1);
             string[] words = key.Split('\\');
@@ -321,7 +319,7 @@ namespace RegCoreLib
             Permission.SetPrivilege(Privileges.restore);
             Thread.BeginCriticalRegion();
 
-            if (RegOpenKeyA((uint)hBaseKey, subKey, ref openedKey) == 0)
+            if (RegOpenKeyA(hBaseKey, subKey, ref openedKey) == 0)
             {
                 // A null subkey makes the replace apply to the opened key itself.
                 statusFlag = RegReplaceKeyA(openedKey, null, fileNew, fileOld);

@@ -123,9 +123,18 @@ namespace Shell32
 
         public FileSystemInfo Entry { get; private set; }
 
+        /// <summary>
+        /// The name the item had before it was deleted, from its info/NAME.trashinfo Path= line.
+        /// </summary>
         public string Name
         {
-            get { return Entry.Name; }
+            get
+            {
+                string trash = Path.GetDirectoryName(Path.GetDirectoryName(Entry.FullName));
+                string info = Path.Combine(trash, "info", Entry.Name + ".trashinfo");
+                string line = File.Exists(info) ? File.ReadAllLines(info).FirstOrDefault(l => l.StartsWith("Path=")) : null;
+                return line == null ? Entry.Name : Path.GetFileName(Uri.UnescapeDataString(line.Substring(5)));
+            }
         }
     }
 }

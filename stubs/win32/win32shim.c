@@ -156,8 +156,8 @@ static void clear_dir(const char *dir)
     if (d) closedir(d);
 }
 
-/* Opens (or creates) hKey\sub and writes the new handle's 4 bytes to out */
-static int open_key(uint32_t h, const char *sub, int create, uint32_t *out)
+/* Opens (or creates) hKey\sub and writes the new handle, pointer-sized like an HKEY, to out */
+static int open_key(uint32_t h, const char *sub, int create, uintptr_t *out)
 {
     char *base = key_dir(h);
     if (!base) return ERROR_INVALID_HANDLE;
@@ -177,17 +177,17 @@ static int open_key(uint32_t h, const char *sub, int create, uint32_t *out)
     return r;
 }
 
-uint32_t RegOpenKeyEx(uint32_t hKey, const char *subKey, uint32_t options, int sam, uint32_t *result)
+uint32_t RegOpenKeyEx(uint32_t hKey, const char *subKey, uint32_t options, int sam, uintptr_t *result)
 {
     return open_key(hKey, subKey, 0, result);
 }
 
-int RegOpenKey(uint32_t hKey, const char *subKey, uint32_t *result)
+int RegOpenKey(uint32_t hKey, const char *subKey, uintptr_t *result)
 {
     return open_key(hKey, subKey, 0, result);
 }
 
-int RegCreateKey(uint32_t hKey, const uint16_t *subKey, uint32_t *result)
+int RegCreateKey(uint32_t hKey, const uint16_t *subKey, uintptr_t *result)
 {
     char *s = utf8(subKey);
     int r = open_key(hKey, s, 1, result);

@@ -131,7 +131,8 @@ namespace RegCoreLib.Tests
                 { SoftwareConstants.SKYPE + "/Skype", PutFile(TestEnv.Fresh(AppData, @"Skype\user1"), "chatmsg256.dbb", 9) },
             };
             Directory.CreateDirectory(Path.Combine(AppData, @"Macromedia/Flash Player/macromedia.com"));
-            Directory.CreateDirectory(Path.Combine(AppData, @"Skype/user1/chatsync"));
+            // Neither Skype profile has a chatsync folder.
+            string otherProfile = PutFile(TestEnv.Fresh(AppData, @"Skype\user2"), "chatmsg1.dbb", 4);
 
             foreach (var entry in made)
             {
@@ -141,6 +142,7 @@ namespace RegCoreLib.Tests
                 strategy.Delete();
                 Assert.False(File.Exists(entry.Value), entry.Key);
             }
+            Assert.False(File.Exists(otherProfile));
         }
 
         [Fact]
@@ -150,12 +152,15 @@ namespace RegCoreLib.Tests
             string windows = Environment.GetEnvironmentVariable("SystemRoot");
             string trash = TestEnv.Fresh(Local, "Trash/files");
             PutFile(TestEnv.Fresh(Local, "Trash/info"), "x.txt.trashinfo", 1);
+            // A second x.txt in the bin: one entry for both.
+            PutFile(trash, "x.txt.2", 4);
+            File.WriteAllText(Path.Combine(Local, "Trash/info/x.txt.2.trashinfo"), "[Trash Info]\nPath=/home/u/x.txt\n");
             var expected = new Dictionary<string, Tuple<string, double>>
             {
                 { PutFile(TestEnv.Fresh(Path.GetTempPath(), "sys"), "a.tmp", 3), Tuple.Create("User Temp. Files", 3.0) },
                 { PutFile(TestEnv.Fresh(windows, "Temp"), "c.tmp", 7), Tuple.Create("Windows Temp. Files", 7.0) },
                 { PutFile(TestEnv.Fresh(windows, "Logs"), "d.log", 11), Tuple.Create("Windows Log Files", 11.0) },
-                { PutFile(trash, "x.txt", 17), Tuple.Create("Recycle Bin", 17.0) },
+                { PutFile(trash, "x.txt", 17), Tuple.Create("Recycle Bin", 21.0) },
             };
             string locked = PutFile(Path.Combine(windows, "Logs"), "inuse.log", 13);
 

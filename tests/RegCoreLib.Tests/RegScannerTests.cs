@@ -101,6 +101,7 @@ namespace RegCoreLib.Tests
             Write(Registry.CurrentUser, @"Software\" + id + @"k\Sub", "Name", @"C:\Some ""text""");
             Write(Registry.CurrentUser, @"Software\" + id + @"k\Sub", "Count", 26);
             Write(Registry.CurrentUser, @"Software\" + id + "v", "Count", 26);
+            Write(Registry.CurrentUser, @"Software\" + id + "v", "Mask", -2);
             Write(Registry.CurrentUser, @"Software\" + id + "v", "App", @"""C:\Tools\app.exe"" /auto");
 
             Backup.Backup backup = new Backup.Backup();
@@ -111,6 +112,7 @@ namespace RegCoreLib.Tests
                 backup.ExportRegError(new RegistryError(true, "t", k, "", RegistryError.errtype.KEY));
                 backup.ExportRegError(new RegistryError(true, "t", v, "Count", RegistryError.errtype.VALUE));
                 backup.ExportRegError(new RegistryError(true, "t", v, "App", RegistryError.errtype.VALUE));
+                backup.ExportRegError(new RegistryError(true, "t", v, "Mask", RegistryError.errtype.VALUE));
             }
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\" + id + "k");
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\" + id + "v");
@@ -123,6 +125,7 @@ namespace RegCoreLib.Tests
                 Assert.Equal(@"C:\Some ""text""", k.GetValue("Name"));
                 Assert.Equal(26, k.GetValue("Count"));
                 Assert.Equal(26, v.GetValue("Count"));
+                Assert.Equal(-2, v.GetValue("Mask"));
                 Assert.Equal(@"""C:\Tools\app.exe"" /auto", v.GetValue("App"));
             }
         }

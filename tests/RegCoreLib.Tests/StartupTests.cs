@@ -60,6 +60,11 @@ namespace RegCoreLib.Tests
             enabled.Single(a => a.ValueName == "UtThree").delete();
             Assert.Equal(new[] { "UtFour", "UtOne", "UtTwo" }, Names(manager.GetEnabledList()));
             Assert.Empty(manager.GetDisabledList());
+
+            // A profile without the Startup folders still lists its registry entries.
+            Directory.Delete(startup, true);
+            Directory.Delete(Path.Combine(Environment.GetEnvironmentVariable("ALLUSERSPROFILE"), "Start Menu"), true);
+            Assert.Equal(new[] { "UtOne", "UtTwo" }, Names(manager.GetEnabledList()));
         }
     }
 }

@@ -96,7 +96,7 @@ namespace RegCoreLib.Backup
                         Utility.IOUtility.FileAppend(strNewFile, "\"" + valueName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"" + "=" + "\"" + strValue.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
                         break;
                     case RegistryValueKind.DWord:
-                        uint dwValue = Convert.ToUInt32(hKey.GetValue(valueName));
+                        uint dwValue = unchecked((uint)(int)hKey.GetValue(valueName));
                         Utility.IOUtility.FileAppend(strNewFile, "");
                         Utility.IOUtility.FileAppend(strNewFile, "[" + hKey.Name + "]");
                         // The DWord is written in hex, eight digits, as .reg files read it.

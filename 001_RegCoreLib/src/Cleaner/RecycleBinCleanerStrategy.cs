@@ -46,10 +46,10 @@ namespace RegCoreLib.Cleaner
                 {
                     Shell32.FolderItem FI = recycleBin.Items().Item(i);
                     // Size comes back as display text and is turned into bytes by COnvertBytes.
-                    // The first item that fails, for example a repeated name, ends the scan.
+                    // Items deleted under the same name share one entry, their sizes added.
                     string size1 = recycleBin.GetDetailsOf(FI, (int)RecycleBinProperty.SIZE);
                     size = Utility.Utils.COnvertBytes(size1);                                        
-                    FileInfoDictionary.Add(FI.Name, size);
+                    FileInfoDictionary[FI.Name] = size + (FileInfoDictionary.ContainsKey(FI.Name) ? FileInfoDictionary[FI.Name] : 0);
                 }
             }
             catch (Exception e)

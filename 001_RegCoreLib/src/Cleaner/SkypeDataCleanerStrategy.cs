@@ -60,9 +60,10 @@ namespace RegCoreLib.Cleaner
                     }  
 
                     targetPath = Path.Combine(subDirectoryItem.FullName, "chatsync");                    
-                    // A profile without a chatsync folder throws here and ends the scan for all
-                    // remaining profiles.
+                    // A profile without a chatsync folder has no .dat files to add.
                     DirectoryInfo chatSyncDir = new DirectoryInfo(targetPath);
+                    if (!chatSyncDir.Exists)
+                        continue;
                     chatMsgItems = chatSyncDir.GetFiles("*.dat", SearchOption.AllDirectories);
 
                     foreach (FileInfo fileItem in chatMsgItems)

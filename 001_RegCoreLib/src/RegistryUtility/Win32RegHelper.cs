@@ -9,18 +9,18 @@ namespace RegCoreLib.RegistryUtility
         public const uint ERROR_SUCCESS = 0;
         [DllImport("Advapi32.dll", EntryPoint = "RegOpenKeyEx")]
         private static extern uint RegOpenKeyEx(
-                    uint hKey,
+                    UIntPtr hKey,
                     string lpSubKey,
                     uint ulOptions,
                     int samDesired,
-                    ref int phkResult);
+                    ref IntPtr phkResult);
         /// <summary>
-        /// Returns the opened handle, or 0 when the open fails. The failure is logged, not thrown
+        /// Returns the opened handle, or IntPtr.Zero when the open fails. The failure is logged, not thrown
         /// to the caller.
         /// </summary>
-        public int RegOpenKey(uint baseKey, string subKey)
+        public IntPtr RegOpenKey(UIntPtr baseKey, string subKey)
         {
-            int resultKey = 0;
+            IntPtr resultKey = IntPtr.Zero;
             try
             {
                 // KEY_ALL_ACCESS needs write rights, so the open fails without sufficient

@@ -103,9 +103,8 @@ namespace RegCoreLib.StartUp
 
             WshShell shell = new WshShellClass();
             
-            // This enumeration is outside any try. A missing Startup folder ends the call with an
-            // exception, and the registry entries gathered above are not returned.
-            foreach (string s in Directory.GetFiles(path, "*.lnk"))
+            // A Startup folder that this layout does not have is skipped, like a missing key above.
+            foreach (string s in Directory.Exists(path) ? Directory.GetFiles(path, "*.lnk") : new string[0])
             {
                 try
                 {
@@ -130,7 +129,7 @@ namespace RegCoreLib.StartUp
             string allprofile = System.Environment.GetEnvironmentVariable("ALLUSERSPROFILE");
             string path2 = Path.Combine(allprofile, "Start Menu\\Programs\\Startup");
 
-            foreach (string s in Directory.GetFiles(path2, "*.lnk"))
+            foreach (string s in Directory.Exists(path2) ? Directory.GetFiles(path2, "*.lnk") : new string[0])
             {
                 try
                 {

@@ -164,10 +164,10 @@ namespace RegCoreLib.Monitor.Port
     {        
         public static String PID = "PID";
         public static String LOCAL_ADDRESS = "Local Address";
-        public static String FOREIGN_ADDRESS = "Foreign ADdress";
+        public static String FOREIGN_ADDRESS = "Foreign Address";
         public static String STATE = "State";
         public static String PROTO = "Proto";
-        public static String LISTENTING = "LISTENTING";
+        public static String LISTENTING = "LISTENING";
         public static String ESTABLISHED = "ESTABLISHED";
         public static String TCP = "TCP";
         public static String UDP = "UDP";

@@ -11,11 +11,12 @@ namespace RegCoreLib.Monitor.Port
         }
 
         /// <summary>
-        /// Flags a, o and n: all connections, owning process ID and numeric addresses.
+        /// Flags a, o and n: all connections, owning process ID and numeric addresses. They
+        /// replace the flags, since both constructors run this.
         /// </summary>
         protected override void DefineCommand()
         {
-            AddAttribute("aon");
+            SetAttribute("aon");
         }
 
         protected override NetstatInfo RetrievePortInfo(string st)
