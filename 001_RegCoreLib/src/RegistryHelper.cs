@@ -135,8 +135,8 @@ namespace RegCoreLib
         }
 
         /// <summary>
-        /// Opens subKey under baseKey, then creates newSubKey beneath it. If the open fails, 0 is
-        /// returned, which is the same value a successful create returns.
+        /// Opens subKey under baseKey, then creates newSubKey beneath it. If the open fails, its
+        /// error code is returned.
         /// </summary>
         public int createRegKey(UIntPtr baseKey, string subKey, string newSubKey)
         {
@@ -145,10 +145,12 @@ namespace RegCoreLib
             IntPtr regKeyHandle = IntPtr.Zero;
 
             uint result = RegOpenKeyEx(baseKey, subKey, 0, RegKeyAccess.KEY_ALL_ACCESS, out openedKey);
+            statusFlag = (int)result;
 
             if (result == 0)
             {
                 statusFlag = RegCreateKey(openedKey, newSubKey, out regKeyHandle);
+                RegCloseKey(regKeyHandle);
                 RegCloseKey(openedKey);
             }
             return statusFlag;
@@ -174,9 +176,9 @@ namespace RegCoreLib
             UIntPtr hBaseKey = baseKeys[baseKey];
 
 
-            // 0 means success. Any other Windows error code skips the delete, and the method still
-            // returns 0.
+            // 0 means success. Any other Windows error code skips the delete and is returned.
             uint result = RegOpenKeyEx(hBaseKey, subKey, 0, RegKeyAccess.KEY_ALL_ACCESS, out openedKey);
+            statusFlag = (int)result;
 
             if (result == 0)
             {
@@ -187,7 +189,8 @@ namespace RegCoreLib
         }
 
         /// <summary>
-        /// Removes one named value from the key at the full path. A failed open returns 0.
+        /// Removes one named value from the key at the full path. A failed open returns its error
+        /// code.
         /// </summary>
         public int deleteRegValue(string key, string value)
         {
@@ -204,6 +207,7 @@ namespace RegCoreLib
 
 
             uint result = RegOpenKeyEx(hBaseKey, subKey, 0, RegKeyAccess.KEY_ALL_ACCESS, out openedKey);
+            statusFlag = (int)result;
 
             if (result == 0)
             {
@@ -231,13 +235,14 @@ namespace RegCoreLib
             Permission.SetPrivilege(Privileges.restore);
 
             uint result = RegOpenKeyEx(hBaseKey, subKey, 0, RegKeyAccess.KEY_ALL_ACCESS, out openedKey);
+            statusFlag = (int)result;
 
             if (result == 0)
             {
                 IntPtr regKeyHandle = IntPtr.Zero;
-                // The byte length is value.Length times the character size, with no terminator
-                // counted. For example, "abc" gives 3 * 2 = 6 bytes.
-                statusFlag = RegSetValueEx(openedKey, valueName, IntPtr.Zero, RegistryValueKind.String, value, (value.Length * NativeBytesPerCharacter));
+                // The byte length counts the terminating null. For example, "abc" gives
+                // (3 + 1) * 2 = 8 bytes.
+                statusFlag = RegSetValueEx(openedKey, valueName, IntPtr.Zero, RegistryValueKind.String, value, ((value.Length + 1) * NativeBytesPerCharacter));
                 RegCloseKey(openedKey);
             }
             return statusFlag;
@@ -261,6 +266,7 @@ namespace RegCoreLib
             Permission.SetPrivilege(Privileges.restore);
 
             uint result = RegOpenKeyEx(hBaseKey, subKey, 0, RegKeyAccess.KEY_ALL_ACCESS, out openedKey);
+            statusFlag = (int)result;
 
             if (result == 0)
             {
@@ -350,6 +356,7 @@ namespace RegCoreLib
             Permission.SetPrivileges();
 
             uint result = RegOpenKeyEx(hBaseKey, subKey, 0, RegKeyAccess.KEY_ALL_ACCESS, out openedKey);
+            statusFlag = (int)result;
 
             if (result == 0)
             {

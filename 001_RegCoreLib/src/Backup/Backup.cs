@@ -167,9 +167,9 @@ namespace RegCoreLib.Backup
         }
 
         /// <summary>
-        /// Creates the backup file and sets up the temp path. The name is made from the unpadded
+        /// Creates the backup file and sets up the temp path. The name is made from the two-digit
         /// hour, minute and second plus the short date with slashes removed. For example, 9:05:07
-        /// gives "957".
+        /// gives "090507".
         /// </summary>
         public void prepareToBackup()
         {
@@ -177,7 +177,7 @@ namespace RegCoreLib.Backup
             int h = dt.Hour;
             int m = dt.Minute;
             int s = dt.Second;
-            String time = h.ToString() + m.ToString() + s.ToString();
+            String time = h.ToString("00") + m.ToString("00") + s.ToString("00");
             String date = DateTime.Now.ToShortDateString();
             date = date.Replace("/", "");
             String Personalpath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);

@@ -67,11 +67,11 @@ public class BaseCleaner
             }
         }
 
-        protected void ReadHook(BaseCleanerStrategy strategy)
+        protected virtual void ReadHook(BaseCleanerStrategy strategy)
         {
         }
 
-        protected void CleanHook(BaseCleanerStrategy strategy)
+        protected virtual void CleanHook(BaseCleanerStrategy strategy)
         {
         }
 

@@ -29,10 +29,9 @@ namespace RegCoreLib.Cleaner
 			{
 				regKey = Registry.CurrentUser.OpenSubKey(KeyPath, true);
 				
-				// DeleteValue throws for a name that no longer exists. That ends the loop, and the
-				// remaining names stay.
+				// A name that no longer exists is passed over, and the loop goes on with the rest.
 				foreach (string name in valueList) {
-					regKey.DeleteValue(name);
+					regKey.DeleteValue(name, false);
 				}
 				
 				regKey.Close();

@@ -22,7 +22,7 @@ namespace RegCoreLib.Cleaner
                 regKey = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\StreamMRU", true);
                 foreach (string valueName in valueList)
                 {
-                    regKey.DeleteValue(valueName);
+                    regKey.DeleteValue(valueName, false);
                 }
                 regKey.Close();
             }

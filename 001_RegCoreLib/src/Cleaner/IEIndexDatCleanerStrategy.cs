@@ -198,7 +198,7 @@ namespace RegCoreLib.Cleaner
                         int pos = s.IndexOf(":");
                         if (pos > 0)
                         {
-                            int nSlashPos = s.IndexOf("/", pos + 3);
+                            int nSlashPos = s.IndexOf("/", Math.Min(pos + 3, s.Length));
                             if (nSlashPos >= 0)
                             {
                                 string s2 = s.Substring(0, nSlashPos);

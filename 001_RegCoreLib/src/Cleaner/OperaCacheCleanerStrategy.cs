@@ -52,8 +52,7 @@ namespace RegCoreLib.Cleaner
                         Environment.GetEnvironmentVariable("USERPROFILE"),
                         "Local Settings\\Application Data\\Opera\\Opera\\Cache");
                 directory1 = new DirectoryInfo(operaPath);
-                // If the Cache folder is missing, GetFiles throws here, and opcache is never
-                // scanned in this run.
+                // A missing folder adds nothing, and opcache is still scanned.
                 CollectFiles(directory1);
 
                 operaPath = Path.Combine(
@@ -71,6 +70,8 @@ namespace RegCoreLib.Cleaner
         // Recursion retrive information.
         private void CollectFiles(DirectoryInfo directoryInfo)
         {
+            if (!directoryInfo.Exists)
+                return;
             // Dictionary.Add throws on a duplicate path. Each path is visited once per scan, but a
             // second scan into the same dictionary would collide.
             foreach (FileInfo fi in directoryInfo.GetFiles())

@@ -76,14 +76,15 @@ namespace RegCoreLib.ErrLog
             {
                 // The version is fixed when the instance is built, so a process that runs past
                 // midnight keeps writing to the first day's file.
-                StreamWriter write = File.AppendText(logFolderPath + nameOfLog +
-                    "_" + version + ".log");
-                write.WriteLine(DateTime.Now.ToLongDateString() + " " +
-                    DateTime.Now.ToLongTimeString());
-                write.WriteLine(ex.Message);
-                write.WriteLine(ex.StackTrace);
-                write.WriteLine("-------------------------------------------------------");
-                write.Close();
+                using (StreamWriter write = File.AppendText(logFolderPath + nameOfLog +
+                    "_" + version + ".log"))
+                {
+                    write.WriteLine(DateTime.Now.ToLongDateString() + " " +
+                        DateTime.Now.ToLongTimeString());
+                    write.WriteLine(ex.Message);
+                    write.WriteLine(ex.StackTrace);
+                    write.WriteLine("-------------------------------------------------------");
+                }
             }
             catch (Exception exc)
             {
@@ -97,13 +98,14 @@ namespace RegCoreLib.ErrLog
         {
             try
             {
-                StreamWriter write = File.AppendText(logFolderPath + nameOfLog +
-                    "_" + version + ".log");
-                write.WriteLine(DateTime.Now.ToLongDateString() + " " +
-                    DateTime.Now.ToLongTimeString());
-                write.WriteLine(str);
-                write.WriteLine("-------------------------------------------------------");
-                write.Close();
+                using (StreamWriter write = File.AppendText(logFolderPath + nameOfLog +
+                    "_" + version + ".log"))
+                {
+                    write.WriteLine(DateTime.Now.ToLongDateString() + " " +
+                        DateTime.Now.ToLongTimeString());
+                    write.WriteLine(str);
+                    write.WriteLine("-------------------------------------------------------");
+                }
             }
             catch (Exception exc)
             {

@@ -120,7 +120,7 @@ namespace RegCoreLib.Monitor
                             break;
 
                         case 10:
-                            if(os.Version.Revision.ToString()=="2222A")
+                            if(os.Version.Build == 2222)
                             osName = "Windows 98 Second Edition";
                             else
                             osName = "Windows 98";
@@ -190,7 +190,7 @@ namespace RegCoreLib.Monitor
                     else
                         return "Professional";//Windows XP / Windows 2000 Professional
                 }
-                if (osVersionInfo.wProductType == VER_NT_SERVER)
+                if (osVersionInfo.wProductType == VER_NT_SERVER || osVersionInfo.wProductType == VER_NT_DOMAIN_CONTROLLER)
                 {
                    
 

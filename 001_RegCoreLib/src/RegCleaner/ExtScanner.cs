@@ -69,7 +69,9 @@ namespace RegCoreLib.RegCleaner
                                     string[] val = sub.GetValueNames();
                                     if(val.Length>0)
                                         c++;
+                                    sub.Close();
                                 }
+                                // A flagged key stays open for its error; any other is closed.
                                 if (c == 0)
                                 {
                                     ErrorList.Add(new RegistryError(true,
@@ -78,6 +80,8 @@ namespace RegCoreLib.RegCleaner
                                         "",
                                         RegistryError.errtype.KEY));
                                 }
+                                else
+                                    sreg.Close();
                             }
                         }
                     }

@@ -47,6 +47,7 @@ namespace RegCoreLib.RegCompact
                     }
 
                 }
+                key.Close();
             }
             catch (Exception ex)
             {

@@ -51,6 +51,7 @@ namespace RegCoreLib.Tweak
 				newKey.SetValue(base.TweakValueName, base.TweakValue);
 				
 				newKey.Close(); 
+				key.Close();
 			}
 			catch
 			{
@@ -109,7 +110,7 @@ namespace RegCoreLib.Tweak
 				
 					// compare against the subkey's value in the registry
 
-					if (newkey.GetValue(base.TweakValueName).ToString()
+					if (Convert.ToString(newkey.GetValue(base.TweakValueName))
 						== base.TweakValue.ToString())
 						status = TweakItem.TWEAK_NOT_REQUIRED;
 					else

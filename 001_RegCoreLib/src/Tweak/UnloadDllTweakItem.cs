@@ -38,7 +38,7 @@ namespace RegCoreLib.Tweak
                 // in the first still lets the second run, and either failure makes the result
                 // false. CreateSubKey opens an existing key, so a repeated call does no harm.
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(Path, true);
-                key.CreateSubKey(TweakKey);
+                key.CreateSubKey(TweakKey).Close();
                 key.Close();
                 
             }
@@ -94,7 +94,7 @@ namespace RegCoreLib.Tweak
                 if (key.GetSubKeyNames().Contains(TweakKey, StringComparer.OrdinalIgnoreCase))
                 {
                     RegistryKey subKey = Registry.LocalMachine.OpenSubKey(Path + "\\" + TweakKey, true);
-                    if (subKey.GetValue("").ToString() == TweakValue.ToString())
+                    if (Convert.ToString(subKey.GetValue("")) == TweakValue.ToString())
                     {
                         status = TWEAK_NOT_REQUIRED;
                     }
