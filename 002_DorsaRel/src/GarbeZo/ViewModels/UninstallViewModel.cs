@@ -30,8 +30,8 @@ namespace GarbeZo.ViewModels
         private BackgroundTaskManager<List<Appshortcut>> _BgTask;
         private ObservableCollection<AppUninstallModel> uninstallList;
         /// <summary>
-        /// Keyed by program name. When two programs share a name, only the first is kept here, so
-        /// both rows uninstall that first entry.
+        /// Keyed by the program's registry key, which the view's Uninstall button passes, so two
+        /// programs that share a name keep a row each.
         /// </summary>
         private Dictionary<string, AppUninstallModel> appDict = new Dictionary<string, AppUninstallModel>();
         private List<Appshortcut> shortcutlist;
@@ -131,10 +131,10 @@ namespace GarbeZo.ViewModels
 
             try
             {
-                string name = (string)x;
-                // A name not in appDict throws KeyNotFoundException. The catch below writes it to
+                string key = (string)x;
+                // A key not in appDict throws KeyNotFoundException. The catch below writes it to
                 // the console and nothing is started.
-                AppUninstallModel current = appDict[name];
+                AppUninstallModel current = appDict[key];
                 // Any non-empty Apptype takes the MSI path. An empty one starts the uninstall
                 // string as a file name.
                 if (!string.IsNullOrEmpty(current.Apptype))
@@ -178,9 +178,9 @@ namespace GarbeZo.ViewModels
                 oc.Add(model);
                 try
                 {
-                    // Add throws on a duplicate or null name. The empty catch drops that entry
+                    // Add throws on a duplicate or null key. The empty catch drops that entry
                     // from the lookup, but the row stays in the list.
-                    appDict.Add(model.Name, model);
+                    appDict.Add(model.RegKey, model);
                 }
                 catch { }
             }
