@@ -1,8 +1,13 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
 using Microsoft.Win32;
 using RegCoreLib.RegCleaner;
 using DorsaRel.Models;
+using GarbeZo.ViewModels;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -41,6 +46,32 @@ namespace DorsaRel.Tests
             Assert.Equal(RegistryError.errtype.KEY, error.Error.Type);
             Assert.True(error.Selected);
             Assert.Equal(model.Errors.Count, model.Errorcount);
+        }
+
+        /// <summary>
+        /// A quoted uninstaller path with an argument starts that program with the argument. The
+        /// view model is made without its constructor, which lists programs with WPF icons.
+        /// </summary>
+        [Fact]
+        public void UninstallStartsQuotedPathWithItsArguments()
+        {
+            Isolated();
+            string dir = Path.Combine(Path.GetTempPath(), "Uninstall Me");
+            Directory.CreateDirectory(dir);
+            string uninstaller = Path.Combine(dir, "unins000.sh");
+            File.WriteAllText(uninstaller, "#!/bin/sh\necho \"$1\" > \"" + dir + "/ran\"\n");
+            Process.Start("chmod", "+x \"" + uninstaller + "\"").WaitForExit();
+
+            object model = FormatterServices.GetUninitializedObject(typeof(UninstallViewModel));
+            typeof(UninstallViewModel).GetMethod("uninstallOther", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(model, new object[] { "\"" + uninstaller + "\" /SILENT" });
+
+            string ran = Path.Combine(dir, "ran");
+            for (int i = 0; i < 100 && !File.Exists(ran); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Equal("/SILENT", File.ReadAllText(ran).Trim());
         }
     }
 }

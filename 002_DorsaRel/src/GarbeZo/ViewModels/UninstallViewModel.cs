@@ -136,7 +136,7 @@ namespace GarbeZo.ViewModels
                 // the console and nothing is started.
                 AppUninstallModel current = appDict[key];
                 // Any non-empty Apptype takes the MSI path. An empty one starts the uninstall
-                // string as a file name.
+                // string as a file name and its arguments.
                 if (!string.IsNullOrEmpty(current.Apptype))
                 {
                     uninstallMSI(current.UninstallPath);
@@ -362,11 +362,23 @@ namespace GarbeZo.ViewModels
         {
             try
             {
+                // A quoted path ends at its closing quote, any other at ".exe"; what follows are
+                // its arguments, e.g. "C:\App\unins000.exe" /SILENT. Without either the whole
+                // string is the file name.
+                string path = file.Trim();
+                string args = "";
+                int end = path.StartsWith("\"") ? path.IndexOf('"', 1) + 1 : path.ToLower().IndexOf(".exe") + 4;
+                if (end > 3)
+                {
+                    args = path.Substring(end).Trim();
+                    path = path.Substring(0, end).Trim('"');
+                }
+
                 Process process1 = new Process()
                 {
                     StartInfo =
                     {
-                        FileName = file
+                        FileName = path, Arguments = args
                     }
                 };
                 process1.Start();
