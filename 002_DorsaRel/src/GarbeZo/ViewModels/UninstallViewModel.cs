@@ -215,6 +215,8 @@ namespace GarbeZo.ViewModels
 
                 System.IO.MemoryStream strm = new System.IO.MemoryStream();
                 bmp.Save(strm, System.Drawing.Imaging.ImageFormat.Png);
+                bmp.Dispose();
+                icon.Dispose();
                 strm.Seek(0, System.IO.SeekOrigin.Begin);
 
                 PngBitmapDecoder etd = new PngBitmapDecoder(strm,
@@ -351,6 +353,7 @@ namespace GarbeZo.ViewModels
                     }
                 };
                 process1.Start();
+                process1.Dispose();
             }
             catch (Exception e)
             {
@@ -382,6 +385,7 @@ namespace GarbeZo.ViewModels
                     }
                 };
                 process1.Start();
+                process1.Dispose();
             }
             catch (Exception e)
             {
