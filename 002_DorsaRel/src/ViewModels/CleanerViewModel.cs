@@ -298,9 +298,11 @@ namespace DorsaRel.ViewModels
             }
 
             // Goes through the setter's stop branch, which resets the button title and expander
-            // and raises the change.
+            // and raises the change. Choosing comes back, and cleaning when there are results.
             this.CleanerScanning = false;
             this.Scanning = false;
+            this.ChooseState = true;
+            this.CleanState = this.Results.Count > 0;
             
         }
 
