@@ -188,7 +188,7 @@ namespace DorsaRel.ViewModels
             {
 
                 // Stop clears this flag. Leaving here does not set e.Cancel, so the cleaners
-                // collected below still reach Results.
+                // scanned so far still reach Results.
                 if (!this.cleanerScanning)
                 {
                     break;
@@ -257,6 +257,12 @@ namespace DorsaRel.ViewModels
 
             foreach (var item in this.Cleaners)
             {
+                // count is one past the cleaners this scan reached. The rest, left by a stop, hold
+                // names and files from before it, so they are no results.
+                if (--count == 0)
+                {
+                    break;
+                }
                 tempModel = new CleanerModel();
                 tempModel = item.GetCopy();
                 if (tempModel != null && tempModel.CleanerName.Length > 0)
