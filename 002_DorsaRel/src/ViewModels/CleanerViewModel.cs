@@ -294,7 +294,7 @@ namespace DorsaRel.ViewModels
             {
                 if (e.Error != null)
                 {
-                    Console.WriteLine(e.Error.Message);
+                    MessageBox.Show(e.Error.Message, "DorsaRel 2011", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
                 else
                 {
