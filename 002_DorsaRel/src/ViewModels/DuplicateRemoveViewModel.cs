@@ -134,8 +134,10 @@ namespace DorsaRel.ViewModels
             System.Windows.Forms.FolderBrowserDialog folderdialog = new System.Windows.Forms.FolderBrowserDialog();
             if (folderdialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) 
             {
-                // Cancelling the dialog leaves FolderName unchanged.
+                // Cancelling the dialog leaves FolderName unchanged. A chosen folder enables the
+                // scan.
                 FolderName = folderdialog.SelectedPath;
+                ScanState = true;
             }
         }
 
