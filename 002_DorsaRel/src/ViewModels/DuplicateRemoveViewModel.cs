@@ -342,9 +342,10 @@ namespace DorsaRel.ViewModels
         {
             // Setting DuplicateScan to false restores the "Scan" caption and repeats the stop
             // calls on the finished worker. Categories is cleared first, so a cancelled or failed
-            // scan leaves the tree empty.
+            // scan leaves the tree empty. Choosing comes back, and cleaning when there are groups.
             Processing = false;
             DuplicateScan = false;
+            ChooseState = true;
             Categories.Clear();
             // Cancelled and Error are checked before Result, because BackgroundWorker's Result
             // throws in either of those cases.
@@ -360,6 +361,7 @@ namespace DorsaRel.ViewModels
             // Replaces the collection instance. The private setter raises the Categories change so
             // bindings follow the new one.
             Categories = (DispatcherNotifiedObservableCollection<TreeCategory>)e.Result;
+            CleanState = Categories.Count > 0;
         }
 
         private void dupScannerWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
