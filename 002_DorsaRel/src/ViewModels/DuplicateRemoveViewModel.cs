@@ -355,7 +355,7 @@ namespace DorsaRel.ViewModels
             }
             if (e.Error != null)
             {
-                System.Console.WriteLine(e.Error.Message);
+                System.Windows.MessageBox.Show(e.Error.Message, "DorsaRel 2011", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
             // Replaces the collection instance. The private setter raises the Categories change so
