@@ -81,15 +81,16 @@ namespace DorsaRel.Models
                 return baseStrategy;
             }
 
-            // Copies both names from the new strategy, so a null value throws here. Listeners for
-            // this change must use the name "BaseCleanerStrategy". ApplicationName and
-            // StrategyName raise nothing.
+            // Copies both names from the new strategy, so a null value throws here, and raises
+            // the change of all three.
             set
             {
                 baseStrategy = value;
                 applicationName = baseStrategy.ApplicationName;
                 strategyName = baseStrategy.StrategyName;
-                NotifyPropertyChanged("BaseCleanerStrategy");
+                NotifyPropertyChanged("BaseStrategy");
+                NotifyPropertyChanged("ApplicationName");
+                NotifyPropertyChanged("StrategyName");
             }
         }
 
