@@ -188,7 +188,7 @@ namespace DorsaRel.ViewModels
             {
                 // The old collection is emptied before a new one replaces it, so anything still
                 // bound to it sees it empty. If GetEnabledList throws, the list stays empty and
-                // the error is only logged.
+                // the error is shown.
                 enabledApplications.Clear();
                 
                 EnabledApplications = Converter.ToObservableCollection<StartUpApp>(statupmgr.GetEnabledList());
@@ -196,7 +196,7 @@ namespace DorsaRel.ViewModels
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message);
+                System.Windows.MessageBox.Show(e.Message);
             }
         }
 
@@ -205,7 +205,7 @@ namespace DorsaRel.ViewModels
             try
             {
                 // Same pattern as the left panel. A failed GetDisabledList leaves the right list
-                // empty.
+                // empty and shows the error.
                 disabledApplications.Clear();
 
                 DisabledApplications = Converter.ToObservableCollection<StartUpApp>(statupmgr.GetDisabledList());
@@ -213,7 +213,7 @@ namespace DorsaRel.ViewModels
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message);
+                System.Windows.MessageBox.Show(e.Message);
             }
         }
 
