@@ -5,8 +5,11 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
 using Microsoft.Win32;
+using RegCoreLib.Cleaner;
 using RegCoreLib.RegCleaner;
+using RegCoreLib.RegCompact;
 using DorsaRel.Models;
+using DorsaRel.ViewModels;
 using GarbeZo.ViewModels;
 using Xunit;
 
@@ -46,6 +49,39 @@ namespace DorsaRel.Tests
             Assert.Equal(RegistryError.errtype.KEY, error.Error.Type);
             Assert.True(error.Selected);
             Assert.Equal(model.Errors.Count, model.Errorcount);
+        }
+
+        /// <summary>
+        /// A second scan of one strategy lists each found file once, as the cleaner screen shows it.
+        /// </summary>
+        [Fact]
+        public void CleanerStrategyModelRescanListsEachFileOnce()
+        {
+            Isolated();
+            File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "rescan.tmp"), new byte[10]);
+            BaseCleanerStrategy temp = CleanerManager.GetInstance().GetStrategies("System").Find(s => s.StrategyName == "User Temp. Files");
+
+            CleanerStrategyModel model = new CleanerStrategyModel(temp);
+            model.Scan();
+            model.Scan();
+
+            Assert.Single(model.FileInfoList, f => f.Path.EndsWith("rescan.tmp"));
+            Assert.Equal(temp.FileInfoDictionary.Count, model.FileInfoList.Count);
+        }
+
+        /// <summary>
+        /// The one-click console gives a hive's size after compaction on its "After Compact" line.
+        /// </summary>
+        [Fact]
+        public void OneClickConsoleShowsSizeAfterCompact()
+        {
+            Isolated();
+            OneClickViewModel oneClick = new OneClickViewModel();
+            CompactModel compact = new CompactModel() { CompactKey = new CompactKey() { Name = "SOFTWARE", Sizebefore = 4096, Sizeafter = 1024 } };
+
+            oneClick.UpdateConsoleWithCompactAnalyzing(compact, "Analyzing");
+
+            Assert.Contains("------Before Compact:4096\r\n------After Compact:1024\r\n", oneClick.ConsoleInformation);
         }
 
         /// <summary>
