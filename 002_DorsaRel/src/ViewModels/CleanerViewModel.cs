@@ -188,7 +188,7 @@ namespace DorsaRel.ViewModels
             {
 
                 // Stop clears this flag. Leaving here does not set e.Cancel, so the cleaners
-                // collected below still reach Results.
+                // scanned so far still reach Results.
                 if (!this.cleanerScanning)
                 {
                     break;
@@ -257,6 +257,12 @@ namespace DorsaRel.ViewModels
 
             foreach (var item in this.Cleaners)
             {
+                // count is one past the cleaners this scan reached. The rest, left by a stop, hold
+                // names and files from before it, so they are no results.
+                if (--count == 0)
+                {
+                    break;
+                }
                 tempModel = new CleanerModel();
                 tempModel = item.GetCopy();
                 if (tempModel != null && tempModel.CleanerName.Length > 0)
@@ -288,7 +294,7 @@ namespace DorsaRel.ViewModels
             {
                 if (e.Error != null)
                 {
-                    Console.WriteLine(e.Error.Message);
+                    MessageBox.Show(e.Error.Message, "DorsaRel 2011", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
                 else
                 {
@@ -298,9 +304,11 @@ namespace DorsaRel.ViewModels
             }
 
             // Goes through the setter's stop branch, which resets the button title and expander
-            // and raises the change.
+            // and raises the change. Choosing comes back, and cleaning when there are results.
             this.CleanerScanning = false;
             this.Scanning = false;
+            this.ChooseState = true;
+            this.CleanState = this.Results.Count > 0;
             
         }
 

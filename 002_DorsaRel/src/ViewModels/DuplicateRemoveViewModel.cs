@@ -134,8 +134,10 @@ namespace DorsaRel.ViewModels
             System.Windows.Forms.FolderBrowserDialog folderdialog = new System.Windows.Forms.FolderBrowserDialog();
             if (folderdialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) 
             {
-                // Cancelling the dialog leaves FolderName unchanged.
+                // Cancelling the dialog leaves FolderName unchanged. A chosen folder enables the
+                // scan.
                 FolderName = folderdialog.SelectedPath;
+                ScanState = true;
             }
         }
 
@@ -340,9 +342,10 @@ namespace DorsaRel.ViewModels
         {
             // Setting DuplicateScan to false restores the "Scan" caption and repeats the stop
             // calls on the finished worker. Categories is cleared first, so a cancelled or failed
-            // scan leaves the tree empty.
+            // scan leaves the tree empty. Choosing comes back, and cleaning when there are groups.
             Processing = false;
             DuplicateScan = false;
+            ChooseState = true;
             Categories.Clear();
             // Cancelled and Error are checked before Result, because BackgroundWorker's Result
             // throws in either of those cases.
@@ -352,12 +355,13 @@ namespace DorsaRel.ViewModels
             }
             if (e.Error != null)
             {
-                System.Console.WriteLine(e.Error.Message);
+                System.Windows.MessageBox.Show(e.Error.Message, "DorsaRel 2011", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
             // Replaces the collection instance. The private setter raises the Categories change so
             // bindings follow the new one.
             Categories = (DispatcherNotifiedObservableCollection<TreeCategory>)e.Result;
+            CleanState = Categories.Count > 0;
         }
 
         private void dupScannerWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -30,8 +30,8 @@ namespace GarbeZo.ViewModels
         private BackgroundTaskManager<List<Appshortcut>> _BgTask;
         private ObservableCollection<AppUninstallModel> uninstallList;
         /// <summary>
-        /// Keyed by program name. When two programs share a name, only the first is kept here, so
-        /// both rows uninstall that first entry.
+        /// Keyed by the program's registry key, which the view's Uninstall button passes, so two
+        /// programs that share a name keep a row each.
         /// </summary>
         private Dictionary<string, AppUninstallModel> appDict = new Dictionary<string, AppUninstallModel>();
         private List<Appshortcut> shortcutlist;
@@ -131,12 +131,12 @@ namespace GarbeZo.ViewModels
 
             try
             {
-                string name = (string)x;
-                // A name not in appDict throws KeyNotFoundException. The catch below writes it to
+                string key = (string)x;
+                // A key not in appDict throws KeyNotFoundException. The catch below writes it to
                 // the console and nothing is started.
-                AppUninstallModel current = appDict[name];
+                AppUninstallModel current = appDict[key];
                 // Any non-empty Apptype takes the MSI path. An empty one starts the uninstall
-                // string as a file name.
+                // string as a file name and its arguments.
                 if (!string.IsNullOrEmpty(current.Apptype))
                 {
                     uninstallMSI(current.UninstallPath);
@@ -178,9 +178,9 @@ namespace GarbeZo.ViewModels
                 oc.Add(model);
                 try
                 {
-                    // Add throws on a duplicate or null name. The empty catch drops that entry
+                    // Add throws on a duplicate or null key. The empty catch drops that entry
                     // from the lookup, but the row stays in the list.
-                    appDict.Add(model.Name, model);
+                    appDict.Add(model.RegKey, model);
                 }
                 catch { }
             }
@@ -215,6 +215,8 @@ namespace GarbeZo.ViewModels
 
                 System.IO.MemoryStream strm = new System.IO.MemoryStream();
                 bmp.Save(strm, System.Drawing.Imaging.ImageFormat.Png);
+                bmp.Dispose();
+                icon.Dispose();
                 strm.Seek(0, System.IO.SeekOrigin.Begin);
 
                 PngBitmapDecoder etd = new PngBitmapDecoder(strm,
@@ -351,6 +353,7 @@ namespace GarbeZo.ViewModels
                     }
                 };
                 process1.Start();
+                process1.Dispose();
             }
             catch (Exception e)
             {
@@ -362,14 +365,27 @@ namespace GarbeZo.ViewModels
         {
             try
             {
+                // A quoted path ends at its closing quote, any other at ".exe"; what follows are
+                // its arguments, e.g. "C:\App\unins000.exe" /SILENT. Without either the whole
+                // string is the file name.
+                string path = file.Trim();
+                string args = "";
+                int end = path.StartsWith("\"") ? path.IndexOf('"', 1) + 1 : path.ToLower().IndexOf(".exe") + 4;
+                if (end > 3)
+                {
+                    args = path.Substring(end).Trim();
+                    path = path.Substring(0, end).Trim('"');
+                }
+
                 Process process1 = new Process()
                 {
                     StartInfo =
                     {
-                        FileName = file
+                        FileName = path, Arguments = args
                     }
                 };
                 process1.Start();
+                process1.Dispose();
             }
             catch (Exception e)
             {
