@@ -15,8 +15,8 @@ namespace RegCoreLib.RegistryUtility
                     int samDesired,
                     ref IntPtr phkResult);
         /// <summary>
-        /// Returns the opened handle, or IntPtr.Zero when the open fails. The failure is logged, not thrown
-        /// to the caller.
+        /// Returns the opened handle, or IntPtr.Zero when the open fails. The failure is logged, not
+        /// thrown to the caller.
         /// </summary>
         public IntPtr RegOpenKey(UIntPtr baseKey, string subKey)
         {
