@@ -99,7 +99,8 @@ namespace RegCoreLib.Tests
             {
                 string local = "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
                 NetstatInfo row = new DefaultPortScanner().ScanPorts().Single(r => r.LocalAddress == local);
-                Assert.Equal(NetstatConstants.TCP, row.Protocol);
+                Assert.Equal("TCP", row.Protocol);
+                Assert.Equal("LISTENING", row.State);
                 Assert.Equal(NetstatConstants.LISTENTING, row.State);
                 Assert.Equal(Process.GetCurrentProcess().Id.ToString(), row.Pid);
                 Assert.Contains(NetstatConstants.FOREIGN_ADDRESS, new DefaultPortScanner().ScanPortsString());
