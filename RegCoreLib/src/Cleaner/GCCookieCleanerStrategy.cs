@@ -49,18 +49,18 @@ namespace RegCoreLib.Cleaner
 		
 		protected override void ImplementScan()
 		{
-			string path2;
-			path2 = System.IO.Path.Combine(Environment.GetEnvironmentVariable(
+			string profilePath;
+			profilePath = System.IO.Path.Combine(Environment.GetEnvironmentVariable(
                 "USERPROFILE"), "Local Settings\\Application Data\\Google\\Chrome\\User Data\\Default");
 
-			DirectoryInfo dinfo = new DirectoryInfo(path2);
+			DirectoryInfo dinfo = new DirectoryInfo(profilePath);
 
 			// The path is built even when the folder does not exist. File.Exists below decides
 			// whether anything is read.
 			filepath = dinfo.FullName + @"\Cookies";
 			SQLiteDataReader sqlite_datareader;
 			String cookie;
-			int fieldCount;
+			int fieldIndex;
 			
 			if (filepath != null && File.Exists(filepath))
 			{
@@ -82,9 +82,9 @@ namespace RegCoreLib.Cleaner
 								// with columns a, b and c gives "{a, b, c}". The last column is
 								// added outside the loop so there is no trailing separator.
 								cookie = "{";
-								for (fieldCount = 0; fieldCount < sqlite_datareader.FieldCount-1; fieldCount++)
+								for (fieldIndex = 0; fieldIndex < sqlite_datareader.FieldCount-1; fieldIndex++)
 								{
-									cookie += (sqlite_datareader.GetValue(fieldCount) + ", ");
+									cookie += (sqlite_datareader.GetValue(fieldIndex) + ", ");
 								}
 								cookie+= (sqlite_datareader.GetValue( sqlite_datareader.FieldCount-1));
 								cookie += "}";

@@ -46,15 +46,15 @@ namespace RegCoreLib.Cleaner
 
 		protected override void ImplementScan()
 		{
-			string path2 = System.IO.Path.Combine(Environment.GetEnvironmentVariable(
+			string profilePath = System.IO.Path.Combine(Environment.GetEnvironmentVariable(
 				"USERPROFILE"), "Local Settings\\Application Data\\Google\\Chrome\\User Data\\Default");
 
-			DirectoryInfo dinfo = new DirectoryInfo(path2);
+			DirectoryInfo dinfo = new DirectoryInfo(profilePath);
 
 			filepath = dinfo.FullName + @"\History";
 			SQLiteDataReader sqlite_datareader;
 			String url;
-			int fieldCount;
+			int fieldIndex;
 
 			if (File.Exists(filepath))
 			{
@@ -73,9 +73,9 @@ namespace RegCoreLib.Cleaner
 							{
 								// One "{a, b, c}" entry per row, columns in table order.
 								url = "{";
-								for (fieldCount = 0; fieldCount < sqlite_datareader.FieldCount - 1; fieldCount++)
+								for (fieldIndex = 0; fieldIndex < sqlite_datareader.FieldCount - 1; fieldIndex++)
 								{
-									url += (sqlite_datareader.GetValue(fieldCount) + ", ");
+									url += (sqlite_datareader.GetValue(fieldIndex) + ", ");
 								}
 								url += (sqlite_datareader.GetValue(sqlite_datareader.FieldCount - 1));
 								url += "}";

@@ -173,27 +173,27 @@ namespace RegCoreLib.Cleaner
                 shortlinks.Clear();
                 imagelinks.Clear();
                 otherlinks.Clear();
-                bool yes=false;
-                foreach (string LINKS in links.Keys)
+                bool addedAsImage=false;
+                foreach (string link in links.Keys)
                 {
-                    yes = false;
-                    string url = LINKS.ToLower().Trim(trim.ToCharArray());
+                    addedAsImage = false;
+                    string url = link.ToLower().Trim(trim.ToCharArray());
                     s = url;
                     int nIndex = s.IndexOf("\0");
                     if (nIndex > 0)
                         s = s.Substring(0, nIndex);
 
-                    yes = false;
+                    addedAsImage = false;
                     // Images are sorted out by extension into their own list and are not counted.
                     if (s.EndsWith(".bmp") || s.EndsWith(".ico") || s.EndsWith(".jpg") || s.EndsWith(".gif") || s.EndsWith(".png") )                    
                     {
                         if (!imagelinks.ContainsKey(s))
                         {
                             imagelinks.Add(s, s);
-                            yes=true;
+                            addedAsImage=true;
                         }
                     }
-                    if (!yes)
+                    if (!addedAsImage)
                     {
                         int pos = s.IndexOf(":");
                         if (pos > 0)

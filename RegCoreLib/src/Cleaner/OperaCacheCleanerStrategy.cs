@@ -80,9 +80,9 @@ namespace RegCoreLib.Cleaner
                 FileInfoDictionary.Add(fi.FullName, fi.Length);
             }
 
-            foreach (DirectoryInfo sdi in directoryInfo.GetDirectories())
+            foreach (DirectoryInfo subDirectory in directoryInfo.GetDirectories())
             {
-                CollectFiles(sdi);
+                CollectFiles(subDirectory);
             }
         }
 

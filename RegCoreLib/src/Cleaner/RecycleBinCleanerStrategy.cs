@@ -47,8 +47,8 @@ namespace RegCoreLib.Cleaner
                     Shell32.FolderItem FI = recycleBin.Items().Item(i);
                     // Size comes back as display text and is turned into bytes by COnvertBytes.
                     // Items deleted under the same name share one entry, their sizes added.
-                    string size1 = recycleBin.GetDetailsOf(FI, (int)RecycleBinProperty.SIZE);
-                    size = Utility.Utils.COnvertBytes(size1);                                        
+                    string sizeText = recycleBin.GetDetailsOf(FI, (int)RecycleBinProperty.SIZE);
+                    size = Utility.Utils.COnvertBytes(sizeText);                                        
                     FileInfoDictionary[FI.Name] = size + (FileInfoDictionary.ContainsKey(FI.Name) ? FileInfoDictionary[FI.Name] : 0);
                 }
             }

@@ -14,11 +14,9 @@ namespace RegCoreLib.Cleaner
 			try {
 				regKey = Registry.CurrentUser.OpenSubKey ("Software\\Microsoft\\Search Assistant\\ACMru\\5603", true);
 
-				string valueName;
 				// GetValueNames returns a separate array, so deleting values inside this loop does
 				// not disturb the enumeration.
-				foreach (string valName in regKey.GetValueNames()) {
-					valueName = valName;
+				foreach (string valueName in regKey.GetValueNames()) {
 					regKey.DeleteValue (valueName);
 				}
 
@@ -35,10 +33,9 @@ namespace RegCoreLib.Cleaner
 			// missing, the loop below throws, and the exception is logged with nothing added.
 			regKey = Registry.CurrentUser.OpenSubKey ("Software\\Microsoft\\Search Assistant\\ACMru\\5603");
 			try {
-				string valueName,filePath;
-				foreach (string valName in regKey.GetValueNames())
+				string filePath;
+				foreach (string valueName in regKey.GetValueNames())
 				{
-					valueName=valName;
 					// Entry text is the full key name, a backslash, the value name, then the value
 					// data in brackets, recorded with size 0.
 					filePath=regKey.ToString()+"\\"+valueName+" ["+regKey.GetValue(valueName).ToString()+"]";
