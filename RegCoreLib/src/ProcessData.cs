@@ -145,9 +145,9 @@ namespace RegCoreLib
                     avg_CpuUsage = Math.Round(avg_CpuUsage / temp_arr.Length, 2);
                 }
             }
-            catch(Exception exx)
+            catch(Exception ex)
             {
-                Console.WriteLine("Error from UpdateCPUUsage "+exx.ToString());
+                Console.WriteLine("Error from UpdateCPUUsage "+ex.ToString());
             }
             return ret_Cpuusage;
         }

@@ -115,8 +115,7 @@ namespace RegCoreLib
             // An out-of-range index is logged to the console and yields null instead of throwing.
             try
             {
-                ProcessData pd = (ProcessData)ProcessDataList[index];
-                return pd;
+                return (ProcessData)ProcessDataList[index];
             }
             catch (Exception exp)
             {

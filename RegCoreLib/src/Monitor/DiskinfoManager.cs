@@ -14,21 +14,21 @@ namespace RegCoreLib.Monitor
         /// </summary>
         public Diskinfo get_SystemDisk_Info()
         {
-            Diskinfo DI = new Diskinfo();
+            Diskinfo hd = new Diskinfo();
             String systemVariable = Environment.ExpandEnvironmentVariables("%SystemDrive%");
             try
             {
-                DriveInfo dI =  new DriveInfo(systemVariable);
-                DI.Disk_letter = dI.Name;
+                DriveInfo d =  new DriveInfo(systemVariable);
+                hd.Disk_letter = d.Name;
                 // Bytes are divided by 1024^3, so 536870912000 bytes gives 500.
-                DI.Disk_size = dI.TotalSize / Math.Pow(1024, 3);
-                DI.Disk_free = dI.TotalFreeSpace / Math.Pow(1024, 3);
+                hd.Disk_size = d.TotalSize / Math.Pow(1024, 3);
+                hd.Disk_free = d.TotalFreeSpace / Math.Pow(1024, 3);
             }
             catch
             {
 
             }
-            return DI;
+            return hd;
         }
 
         /// <summary>

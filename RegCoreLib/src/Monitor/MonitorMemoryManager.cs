@@ -20,19 +20,19 @@ namespace RegCoreLib.Monitor
                 Process[] proc = Process.GetProcesses();
                 foreach (Process pd in proc)
                 {
-                    MonitorMemory list = new MonitorMemory();
-                    list.Pid = pd.Id;
-                    list.Threads = pd.Threads.Count;
-                    list.Name = pd.ProcessName;
-                    list.Peakmemory = pd.PeakWorkingSet64 / 1024;
-                    list.Memory_usage = pd.WorkingSet64 / 1024;
-                    memList.Add(list);
+                    MonitorMemory memory = new MonitorMemory();
+                    memory.Pid = pd.Id;
+                    memory.Threads = pd.Threads.Count;
+                    memory.Name = pd.ProcessName;
+                    memory.Peakmemory = pd.PeakWorkingSet64 / 1024;
+                    memory.Memory_usage = pd.WorkingSet64 / 1024;
+                    memList.Add(memory);
                 }
                 return memList;
             }
-            catch (Exception cee)
+            catch (Exception ex)
             {
-                Console.WriteLine(cee.ToString());
+                Console.WriteLine(ex.ToString());
                 return null;
             }
         }

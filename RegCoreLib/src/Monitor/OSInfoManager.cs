@@ -12,7 +12,7 @@ namespace RegCoreLib.Monitor
         {  
         SystemInfo m_SysInfo = new SystemInfo();
              m_SysInfo.Os_name = OSInfo.Name;
-             m_SysInfo.Os_product_type = (String)OSInfo.Edition;
+             m_SysInfo.Os_product_type = OSInfo.Edition;
              m_SysInfo.Os_servicepack = OSInfo.ServicePack;
              m_SysInfo.Os_build_version = OSInfo.BuildVersion.ToString();
              m_SysInfo.Os_major_version = OSInfo.MajorVersion.ToString();
