@@ -166,10 +166,10 @@ namespace RegCoreLib
             int statusFlag = 0;
             IntPtr openedKey = IntPtr.Zero;
 
-            int firstSpace = Key.IndexOf("\\");
+            int firstBackslash = Key.IndexOf("\\");
 
-            // For "HKEY_CURRENT_USER\Software\X", firstSpace is 17 and subKey is "Software\X".
-            string subKey = Key.Substring(firstSpace + 1);
+            // For "HKEY_CURRENT_USER\Software\X", firstBackslash is 17 and subKey is "Software\X".
+            string subKey = Key.Substring(firstBackslash + 1);
             string[] words = Key.Split('\\');
             string baseKey = words[0].Trim();
             string Key1 = words[1].Trim();
@@ -197,9 +197,9 @@ namespace RegCoreLib
             int statusFlag = 0;
             IntPtr openedKey = IntPtr.Zero;
 
-            int firstSpace = key.IndexOf("\\");
+            int firstBackslash = key.IndexOf("\\");
 
-            string subKey = key.Substring(firstSpace + 1);
+            string subKey = key.Substring(firstBackslash + 1);
             string[] words = key.Split('\\');
             string baseKey = words[0].Trim();
             string Key = words[1].Trim();
@@ -225,8 +225,8 @@ namespace RegCoreLib
             int statusFlag = 0;
             IntPtr openedKey = IntPtr.Zero;
 
-            int firstSpace = key.IndexOf("\\");
-            string subKey = key.Substring(firstSpace + 1);
+            int firstBackslash = key.IndexOf("\\");
+            string subKey = key.Substring(firstBackslash + 1);
             string[] words = key.Split('\\');
             string baseKey = words[0].Trim();
             string Key = words[1].Trim();
@@ -256,8 +256,8 @@ namespace RegCoreLib
             int statusFlag = 0;
             IntPtr openedKey = IntPtr.Zero;
 
-            int firstSpace = key.IndexOf("\\");
-            string subKey = key.Substring(firstSpace + 1);
+            int firstBackslash = key.IndexOf("\\");
+            string subKey = key.Substring(firstBackslash + 1);
             string[] words = key.Split('\\');
             string baseKey = words[0].Trim();
             string Key = words[1].Trim();
@@ -285,8 +285,8 @@ namespace RegCoreLib
         {
             int statusFlag = 0;
             IntPtr openedKey = IntPtr.Zero;
-            int firstSpace = key.IndexOf("\\");
-            string subKey = key.Substring(firstSpace + 1);
+            int firstBackslash = key.IndexOf("\\");
+            string subKey = key.Substring(firstBackslash + 1);
             string[] words = key.Split('\\');
             string baseKey = words[0].Trim();
             string Key = words[1].Trim();
@@ -315,8 +315,8 @@ namespace RegCoreLib
         {
             int statusFlag = 0;
             IntPtr openedKey = IntPtr.Zero;
-            int firstSpace = key.IndexOf("\\");
-            string subKey = key.Substring(firstSpace + 1);
+            int firstBackslash = key.IndexOf("\\");
+            string subKey = key.Substring(firstBackslash + 1);
             string[] words = key.Split('\\');
             string baseKey = words[0].Trim();
             string Key = words[1].Trim();
@@ -346,8 +346,8 @@ namespace RegCoreLib
             int statusFlag = 0;
             IntPtr openedKey = IntPtr.Zero;
 
-            int firstSpace = key.IndexOf("\\");
-            string subKey = key.Substring(firstSpace + 1);
+            int firstBackslash = key.IndexOf("\\");
+            string subKey = key.Substring(firstBackslash + 1);
             string[] words = key.Split('\\');
             string baseKey = words[0].Trim();
             string Key = words[1].Trim();
@@ -414,11 +414,11 @@ namespace RegCoreLib
         /// </summary>
         private void exportDwordValue(RegistryKey hKey, string valueName, string value, string file)
         {
-            string workformat = valueName.Replace("\\", "\\\\");
+            string valueNameWrk = valueName.Replace("\\", "\\\\");
 
             IOUtility.FileAppend(file, "");
             IOUtility.FileAppend(file, "[" + hKey.Name + "]");
-            IOUtility.FileAppend(file, '"' + workformat + '"' + "=dword:" + value);
+            IOUtility.FileAppend(file, '"' + valueNameWrk + '"' + "=dword:" + value);
         }
     }
 }

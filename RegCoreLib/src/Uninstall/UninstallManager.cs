@@ -174,8 +174,7 @@ namespace RegCoreLib.Uninstall
         private bool isValueExist(RegistryKey subKey, String valueName)
         {
 
-            String[] ss = subKey.GetValueNames();
-            foreach (String temp in ss)
+            foreach (String temp in subKey.GetValueNames())
             {
                 if (temp.ToLower() == valueName.ToLower())
                 {
@@ -358,32 +357,30 @@ namespace RegCoreLib.Uninstall
         /// </summary>
         public bool compare(string s1, string s2)
         {
-            String shorters1 = "";
-            String bothers2 = "";
-            bool isstring2incluedinstring1 = false;
+            String longer = "";
+            String shorter = "";
             if (string.IsNullOrEmpty(s1) || string.IsNullOrEmpty(s2))
-                return isstring2incluedinstring1;
+                return false;
 
             if (s1.Length > s2.Length)
             {
-                shorters1 = s1;
-                bothers2 = s2;
+                longer = s1;
+                shorter = s2;
 
             }
             else
             {
-                shorters1 = s2;
-                bothers2 = s1;
+                longer = s2;
+                shorter = s1;
 
             }
 
-            int result = shorters1.IndexOf(bothers2);
+            int result = longer.IndexOf(shorter);
 
             if (result < 0)
-                return isstring2incluedinstring1;
+                return false;
             else
-                isstring2incluedinstring1 = true;
-            return isstring2incluedinstring1;
+                return true;
         }
 
     }

@@ -59,9 +59,9 @@ namespace RegCoreLib.Utility
                 }
 
                 DirectoryInfo[] diArray = diPath.GetDirectories();  //Get a list of all sub directories
-                foreach (DirectoryInfo foldername in diArray)
+                foreach (DirectoryInfo di in diArray)
                 {                    
-                    ClearFolder(foldername);
+                    ClearFolder(di);
                 }            
             }
             catch (Exception e)
