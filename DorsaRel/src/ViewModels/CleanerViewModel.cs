@@ -689,20 +689,20 @@ namespace DorsaRel.ViewModels
         /// </summary>
         private bool checkSelected()
         {
-            bool checkError = false;
+            bool anySelected = false;
             foreach (var cleanerModel in this.Cleaners)
             {
                 foreach (var strategyModel in cleanerModel.Strategies)
                 {
                     if (strategyModel.StrategySelected)
                     {
-                        checkError = true;
+                        anySelected = true;
                         break;
                     }
                 }
             }
 
-            return checkError;
+            return anySelected;
         }
 
         #endregion

@@ -55,30 +55,30 @@ namespace DorsaRel.ViewModels
 
             // Every row starts with the exclamation status image. UpdateFinish later swaps it for
             // the tip image.
-            DorsaRel.Models.ClickoneModel ct1 = new Models.ClickoneModel();
-            ct1.Name = "Clean System";
-            ct1.Img_source = "/GarbeZo;component/Images/Window Search.png";
-            ct1.Status = "/GarbeZo;component/Images/exclamation point.png";
-            jobsmodels.Add(ct1);
+            DorsaRel.Models.ClickoneModel cleanerRow = new Models.ClickoneModel();
+            cleanerRow.Name = "Clean System";
+            cleanerRow.Img_source = "/GarbeZo;component/Images/Window Search.png";
+            cleanerRow.Status = "/GarbeZo;component/Images/exclamation point.png";
+            jobsmodels.Add(cleanerRow);
             // The keys "cleaner", "scanner" and "compact" are the job names UpdateFinish expects.
             // Dictionary.Add throws on a duplicate key.
-            jobmodelList.Add("cleaner", ct1);
+            jobmodelList.Add("cleaner", cleanerRow);
 
 
-            DorsaRel.Models.ClickoneModel ct2 = new Models.ClickoneModel();
-            ct2.Name = "Fix Registry Errors";
-            ct2.Img_source = "/GarbeZo;component/Images/Display Search.png";
-            ct2.Status = "/GarbeZo;component/Images/exclamation point.png";
-            jobsmodels.Add(ct2);
-            jobmodelList.Add("scanner", ct2);
+            DorsaRel.Models.ClickoneModel scannerRow = new Models.ClickoneModel();
+            scannerRow.Name = "Fix Registry Errors";
+            scannerRow.Img_source = "/GarbeZo;component/Images/Display Search.png";
+            scannerRow.Status = "/GarbeZo;component/Images/exclamation point.png";
+            jobsmodels.Add(scannerRow);
+            jobmodelList.Add("scanner", scannerRow);
 
 
-            DorsaRel.Models.ClickoneModel ct3 = new Models.ClickoneModel();
-            ct3.Name = "Compact Registry";
-            ct3.Img_source = "/GarbeZo;component/Images/Folder 1 Windows.png";
-            ct3.Status = "/GarbeZo;component/Images/exclamation point.png";
-            jobsmodels.Add(ct3);
-            jobmodelList.Add("compact", ct3);
+            DorsaRel.Models.ClickoneModel compactRow = new Models.ClickoneModel();
+            compactRow.Name = "Compact Registry";
+            compactRow.Img_source = "/GarbeZo;component/Images/Folder 1 Windows.png";
+            compactRow.Status = "/GarbeZo;component/Images/exclamation point.png";
+            jobsmodels.Add(compactRow);
+            jobmodelList.Add("compact", compactRow);
 
 
             //'Start' Command

@@ -219,12 +219,11 @@ namespace GarbeZo.ViewModels
                 icon.Dispose();
                 strm.Seek(0, System.IO.SeekOrigin.Begin);
 
-                PngBitmapDecoder etd = new PngBitmapDecoder(strm,
+                PngBitmapDecoder decoder = new PngBitmapDecoder(strm,
                             BitmapCreateOptions.None,
                             BitmapCacheOption.Default);
 
-                BitmapSource etgf = etd.Frames[0];
-                return etgf;
+                return decoder.Frames[0];
             }
             catch (Exception ex)
             {
@@ -239,8 +238,7 @@ namespace GarbeZo.ViewModels
             string[] strs1 = spath.Split(new char[] { ',' });
             string[] strs2 = strs1[0].Split(new char[] { '/' });
             string[] strs3 = strs2[0].Split(new char[] { '(' });
-            string strsout = strs3[0].Trim();
-            return strsout;
+            return strs3[0].Trim();
         }
         // retrieve shortcuts in the background and fill in missing icons
         private void setupbackgroundTask()
@@ -307,31 +305,26 @@ namespace GarbeZo.ViewModels
         /// </summary>
         private bool compare(string s1, string s2)
         {
-            string s3 = "";
-            string s4 = "";
-            bool flag=false;
+            string longer = "";
+            string shorter = "";
 
             if ((string.IsNullOrEmpty(s1)) || (string.IsNullOrEmpty(s2)))
             {
-                return flag;
+                return false;
             }
             // get determined by length
             if (s1.Length > s2.Length)
             {
-                s3 = s1;
-                s4 = s2;
+                longer = s1;
+                shorter = s2;
             }
             else
             {
-                s3 = s2;
-                s4 = s1;
+                longer = s2;
+                shorter = s1;
             }
-            int index = s3.IndexOf(s4);
-            if (index >= 0)
-            {
-                flag = true;
-            }
-            return flag;
+            int index = longer.IndexOf(shorter);
+            return index >= 0;
         }
 
         private void uninstallMSI(string file)
